@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace I2.Loc
+{
+    [AddComponentMenu("I2/Localization/SetLanguage")]
+    public class SetLanguage : MonoBehaviour
+    {
+	    public string _Language;
+    
+	    void OnClick()
+	    {
+		    ApplyLanguage();
+	    }
+    
+	    public void ApplyLanguage()
+	    {
+		    // A language name that is not found is ignored and the current language stays
+		    // unchanged.
+		    if (LocalizationManager.HasLanguage(_Language, true, true))
+			    LocalizationManager.CurrentLanguage = _Language;
+	    }
+    }
+}
