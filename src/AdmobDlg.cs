@@ -1,8 +1,5 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using KBEngine;
-using UnityEngine.UI;
-using Stores;
 using XLua;
 
 public class AdmobDlg : MonoBehaviour
@@ -227,10 +224,7 @@ public class AdmobDlg : MonoBehaviour
             {
                 FightManager._instance.onLookRewardedVideoEnd();
             }
-            else if (lastRewardVideoType == blockType)
-            {
-                GameController._instance.onLookRewardedVideoEnd();
-            }
+            // blockType has no relive to end here: the SnakeVsBlock game's controller is not in this source.
             bFinishVideoForRelive = false;
             lastRewardVideoType = 0;
         }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Login = KBEngine.Login;
 
 /// <summary>
 /// Ten seconds after start, closes the app if the first signing certificate's hash does not match

@@ -68,6 +68,12 @@ public class GameConfig : MonoBehaviour
     //方块模式
     public static int pveBlockMode = 5;
 
+    //天空模式
+    public static int pveSkyMode = 6;
+
+    //颜色模式
+    public static int pveColorMode = 7;
+
     // 新玩家和怪物分裂时候，分裂出来的块数和主体块数
     public static int len2Body = 6;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using System;
 using System.Collections.Generic;
 
@@ -21,6 +20,24 @@ public class GameSaveData : MonoBehaviour {
 	public static int iTestIndex = 0;
 	public static string cUniqId = string.Empty;
 	public static string cPlayerName = "遊客";
+
+	public static int bNewPveRoyaleFlag = 0;									//新手提示已看过
+	public static int bNewClassicModeFlag = 0;
+	public static int bNewPveBlockModeFlag = 0;
+	public static int bNewSkyModeFlag = 0;
+	public static int bNewColorModeFlag = 0;
+	public static int bUseItemFlag = 0;											//使用道具按钮次数
+	public static int bSpeedUpFlag = 0;
+	public static string cNewbeeData = "#######";								//每个模式一段分数
+
+	// The gold is held by Lua userGameData, which the server's gold property keeps up to date.
+	public static int goldMoney {
+		get {
+			XLua.LuaEnv luaenv = LuaEnvMgr.get_instance();
+			luaenv.DoString("require('userGameData')");
+			return luaenv.Global.Get<Name.IuserGameData>("userGameData").getGoldMoney();
+		}
+	}
 
 	public static Dictionary<string, List<Dictionary<string, string>>> dicRankData = new Dictionary<string, List<Dictionary<string, string>>>();
 	public static Dictionary<int, string> dicNameData = new Dictionary<int, string>();
@@ -92,6 +109,14 @@ public class GameSaveData : MonoBehaviour {
 		ES2.Save (cPlayerName, "cPlayerName");
 		ES2.Save (cUniqId, "cUniqId");
 		ES2.Save (iTestIndex, "iTestIndex");
+		ES2.Save (bNewPveRoyaleFlag, "bNewPveRoyaleFlag");
+		ES2.Save (bNewClassicModeFlag, "bNewClassicModeFlag");
+		ES2.Save (bNewPveBlockModeFlag, "bNewPveBlockModeFlag");
+		ES2.Save (bNewSkyModeFlag, "bNewSkyModeFlag");
+		ES2.Save (bNewColorModeFlag, "bNewColorModeFlag");
+		ES2.Save (bUseItemFlag, "bUseItemFlag");
+		ES2.Save (bSpeedUpFlag, "bSpeedUpFlag");
+		ES2.Save (cNewbeeData, "cNewbeeData");
 	}
 
 	public static void Load(){
@@ -111,6 +136,18 @@ public class GameSaveData : MonoBehaviour {
 			return;
 		}
 		GameSaveData.cUniqId = ES2.Load<string>("cUniqId");
+
+		if (!ES2.Exists("cNewbeeData")){
+			return;
+		}
+		GameSaveData.bNewPveRoyaleFlag = ES2.Load<int>("bNewPveRoyaleFlag");
+		GameSaveData.bNewClassicModeFlag = ES2.Load<int>("bNewClassicModeFlag");
+		GameSaveData.bNewPveBlockModeFlag = ES2.Load<int>("bNewPveBlockModeFlag");
+		GameSaveData.bNewSkyModeFlag = ES2.Load<int>("bNewSkyModeFlag");
+		GameSaveData.bNewColorModeFlag = ES2.Load<int>("bNewColorModeFlag");
+		GameSaveData.bUseItemFlag = ES2.Load<int>("bUseItemFlag");
+		GameSaveData.bSpeedUpFlag = ES2.Load<int>("bSpeedUpFlag");
+		GameSaveData.cNewbeeData = ES2.Load<string>("cNewbeeData");
 	}
 
 	public static void add_rank_data(string cType, List<Dictionary<string, string>> arrRankInfo){

@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;
 using XLua;
+using Login = KBEngine.Login;
 
 //配置需要热补的类，有多种配置风格，可混用
 public static class HotfixCfg
@@ -33,7 +34,6 @@ public static class HotfixCfg
         typeof(CameraFollow),
         typeof(CheckAppUpdate),
         typeof(CreateHeadMgr),
-        typeof(CsToLua),
         typeof(EnemyAI),
         typeof(EnemySpawn),
         typeof(FightManager),
@@ -50,12 +50,7 @@ public static class HotfixCfg
         typeof(Name),
         typeof(UnityEngine.Network),
         typeof(PullFood),
-        typeof(Rank),
-        typeof(RankChoose),
-        typeof(RealiveAdmobVideoButton),
         typeof(Shop),
         typeof(AdmobDlg),
-        typeof(DebugShow),
-        typeof(TestDebugShow)
     };
 }

@@ -1,10 +1,8 @@
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections;
 using System.Collections.Generic;
 using I2.Loc;
-using PelveTix;
 
 public class MainMenuButton : MonoBehaviour
 {

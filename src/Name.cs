@@ -2,12 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Net.Sockets;
-using UnityEngine.UI;
-using easy_socket;
-using SimpleJSON;
 using I2.Loc;
+using Login = KBEngine.Login;
 
-using EasySocket;
 
 public class Name : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Login = KBEngine.Login;
 
 /// <summary>
 /// Lazily created singleton that routes scene, spawn and player events to scene objects according

@@ -15,7 +15,7 @@ namespace KBEngine
 	//		cellCall("request", key, value); 
 	//	} 
 	// 就可以通过这个方法给服务端发起baseCall和cellCall的调用了 
-	public class Avatar : GameObject
+	public class Avatar : EntityCommon
 	{
         /// <summary>
         /// One Combat instance per avatar; it is created in __init__.
@@ -348,6 +348,24 @@ namespace KBEngine
 
             Event.fireOut("onPublicAvatarRPC", new object[] { this, scCallName, scData });
         }
+
+        // Server property changes, passed on to Login as the out-events of the same name.
+        public void set_maxClassicLength(object old) { firePropSet("maxClassicLength"); }
+        public void set_maxClassicKill(object old) { firePropSet("maxClassicKill"); }
+        public void set_maxLimitLength(object old) { firePropSet("maxLimitLength"); }
+        public void set_maxLimitKill(object old) { firePropSet("maxLimitKill"); }
+        public void set_maxPvpFreeLength(object old) { firePropSet("maxPvpFreeLength"); }
+        public void set_maxPvpFreeKill(object old) { firePropSet("maxPvpFreeKill"); }
+        public void set_classicLengthRank(object old) { firePropSet("classicLengthRank"); }
+        public void set_classicKillRank(object old) { firePropSet("classicKillRank"); }
+        public void set_limitLengthRank(object old) { firePropSet("limitLengthRank"); }
+        public void set_limitKillRank(object old) { firePropSet("limitKillRank"); }
+        public void set_maxPveRoyaleChicken(object old) { firePropSet("maxPveRoyaleChicken"); }
+        public void set_maxPveBlockScore(object old) { firePropSet("maxPveBlockScore"); }
+        public void set_gold(object old) { fireCommonProp("gold", old); }
+        public void set_libao(object old) { fireCommonProp("libao", old); }
+        public void set_removead(object old) { fireCommonProp("removead", old); }
+        public void set_useSkin(object old) { fireCommonProp("useSkin", old); }
 
     }
 }

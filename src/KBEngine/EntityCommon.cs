@@ -10,5 +10,8 @@ namespace KBEngine{
             Object newv = getDefinedProperty("modelID");
             Event.fireOut("set_modelID", new object[] { this, newv });
         }
+        // Out-event set_<name>(entity, new value); set_common_prop(entity, name, new value, old value).
+        protected void firePropSet(string name) { Event.fireOut("set_" + name, new object[] { this, getDefinedProperty(name) }); }
+        protected void fireCommonProp(string name, Object old) { Event.fireOut("set_common_prop", new object[] { this, name, getDefinedProperty(name), old }); }
     }
 }

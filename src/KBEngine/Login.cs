@@ -445,8 +445,8 @@ namespace KBEngine
 		{
 			if (entity.isPlayer())
 			{
-				// This handler writes maxLimitKill, the same field as set_maxLimitKill.
-				GameSaveData.maxLimitKill = (int)v;
+				// The server's best classic-mode kill count.
+				GameSaveData.maxClassicKill = (int)v;
 			}
 		}
 

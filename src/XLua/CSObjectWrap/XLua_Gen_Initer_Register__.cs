@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using XLua;
 using LuaAPI = XLua.LuaDLL.Lua;
+using Login = KBEngine.Login;
 
 namespace XLua.CSObjectWrap
 {

@@ -1,0 +1,43 @@
+// The first (loading) scene, the main menu and the block-mode scene.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void Loading()
+    {
+        Transform ui = Obj("UI Root").transform;
+        CheckAppUpdate update = Obj("CheckAppUpdate", ui).AddComponent<CheckAppUpdate>();
+        update.noticeMsgLabel = Label("noticeMsgLabel", ui);
+        update.confirmUpdateButton = Obj("confirmUpdateButton", ui);
+        update.exitGameButton = Obj("exitGameButton", ui);
+        Obj("ResourceMgr").AddComponent<ResourceMgr>();
+        Obj("LuaLoadMgr").AddComponent<LuaLoadMgr>();
+        Obj("clientapp").AddComponent<clientapp>();
+        Obj("XiaoMiSDK").AddComponent<XiaoMiSDK>();
+        Obj("CheckCreateLogin").AddComponent<CheckCreateLogin>().LoginObj = Engine.Asset(() =>
+        {
+            var login = new GameObject("Login").AddComponent<KBEngine.Login>();
+            login.luaScript = Resources.Load<TextAsset>("cs2LuaInterface.lua.txt");
+            return login.gameObject;
+        });
+    }
+
+    static void MainMenu()
+    {
+        Transform ui = Obj("UI Root").transform;
+        ExtraMainMenu menu = Obj("ExtraMainMenu", ui).AddComponent<ExtraMainMenu>();
+        menu.NameLabel = Label("NameLabel", ui);
+        menu.GoldNumLabel = Label("GoldNumLabel", ui);
+        LoadingFightMgr loading = Obj("LoadingFightMgr", ui).AddComponent<LoadingFightMgr>();
+        loading.loadingSprite = Obj("loadingSprite", ui);
+        loading.loadingSprite.SetActive(false);
+        Obj("ScreenManager").AddComponent<ScreenManager>();
+        Obj("GameSaveData").AddComponent<GameSaveData>();
+        Obj("CheckSignature").AddComponent<CheckSignature>();
+    }
+
+    static void SnakeVsBlock()
+    {
+        Obj("ScreenManager").AddComponent<ScreenManager>();
+    }
+}
