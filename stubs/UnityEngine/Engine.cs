@@ -99,18 +99,18 @@ namespace UnityEngine
             Time.inFixed = true;
             Time.time += FrameTime;
             RunStarts();
-            foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Call(b, "FixedUpdate");
+            foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Fast(b, 0);
             PhysicsStep();
             ResumeCoroutines(typeof(WaitForFixedUpdate));
             Time.inFixed = false;
             Time.deltaTime = FrameTime;
             RunStarts();
-            foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Call(b, "Update");
+            foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Fast(b, 1);
             RunInvokes();
             ResumeCoroutines(null);
-            foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Call(b, "LateUpdate");
+            foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Fast(b, 2);
             guiTexts.Clear();
-            foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Call(b, "OnGUI");
+            foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Fast(b, 3);
             ResumeCoroutines(typeof(WaitForEndOfFrame));
             for (int i = 0; i < destroyQueue.Count; i++)
                 if (destroyQueue[i].Value <= Time.time) { Object o = destroyQueue[i].Key; destroyQueue.RemoveAt(i--); if (o) DestroyNow(o); }
@@ -212,6 +212,26 @@ namespace UnityEngine
             if (m == null) return null;
             try { return m.Invoke(b, args); }
             catch (TargetInvocationException e) { LogException(e.InnerException); return null; }
+        }
+
+        static readonly string[] frameMessages = { "FixedUpdate", "Update", "LateUpdate", "OnGUI" };
+
+        /// <summary>The per-frame messages, through delegates made once per script.</summary>
+        static void Fast(MonoBehaviour b, int which)
+        {
+            if (b.frameCalls == null)
+            {
+                b.frameCalls = new Action[4];
+                for (int i = 0; i < 4; i++)
+                {
+                    MethodInfo m = FindMethod(b.GetType(), frameMessages[i], 0);
+                    if (m != null && m.ReturnType == typeof(void)) b.frameCalls[i] = (Action)Delegate.CreateDelegate(typeof(Action), b, m);
+                }
+            }
+            Action a = b.frameCalls[which];
+            if (a == null) return;
+            try { a(); }
+            catch (Exception e) { LogException(e); }
         }
 
         internal static void LogException(Exception e)
@@ -482,26 +502,22 @@ namespace UnityEngine
                         pairs.Add((a, b, key));
                     }
             pairs.Sort((p, q) => p.Item3.CompareTo(q.Item3));
-            var byId = new Dictionary<long, (Collider, Collider)>();
             foreach (var p in pairs)
             {
                 string msg = contacts.Contains(p.Item3) ? "OnTriggerStay" : "OnTriggerEnter";
                 Trigger(p.Item1, p.Item2, msg);
             }
+            var byId = new Dictionary<int, Collider>();
+            foreach (Collider c in colliders) if (!c.destroyed) byId[c.instanceId] = c;
             foreach (long key in contacts)
             {
                 if (now.Contains(key)) continue;
-                Collider a = FindCollider((int)(key >> 32)), b = FindCollider((int)(uint)key);
+                byId.TryGetValue((int)(key >> 32), out Collider a);
+                byId.TryGetValue((int)(uint)key, out Collider b);
                 if (a != null && b != null && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
                     Trigger(a, b, "OnTriggerExit");
             }
             contacts = now;
-        }
-
-        static Collider FindCollider(int id)
-        {
-            foreach (Collider c in colliders) if (c.instanceId == id) return c.destroyed ? null : c;
-            return null;
         }
 
         static void Trigger(Collider a, Collider b, string msg)
