@@ -60,6 +60,7 @@ namespace UnityEngine
         /// <summary>Clears all objects, timers and state: a new process, for tests.</summary>
         public static void Reset(int seed = 1)
         {
+            foreach (GameObject go in objects) MarkDestroyed(go.transform);
             objects = new List<GameObject>(); behaviours = new List<MonoBehaviour>(); colliders = new List<Collider>();
             invokes = new List<InvokeEntry>(); coroutines = new List<Coroutine>();
             destroyQueue = new List<KeyValuePair<Object, float>>(); contacts = new HashSet<long>();
