@@ -44,9 +44,10 @@ public class StartTests
     }
 
     [Fact]
-    public void WithoutResourceMgrTheLoadingScreenShowsItsNoticeAndStays()
+    public void WithoutResourceMgrTheLoadingScreenShowsItsNoticeAndStaysAndItsExitSavesAndQuits()
     {
         Engine.Reset();
+        var game = new Game(new StringWriter());
         Engine.DataPath = HostRun.NewDataFolder();
         CheckAppUpdate.iCheckUpdateState = 0;
         UILabel notice = null;
@@ -62,6 +63,13 @@ public class StartTests
         Engine.Run(0.2f);
         Assert.Equal("loading", Engine.SceneName);
         Assert.Equal("发现异常,请重新启动", notice.text);
+
+        game.Tap("Exit");
+        Engine.Run(0.5f);
+        Assert.False(Engine.QuitRequested);
+        Engine.Run(0.2f);
+        Assert.True(Engine.QuitRequested);
+        Assert.True(File.Exists(Path.Combine(Engine.DataPath, "ES2.json")));
     }
 
     [Fact]
