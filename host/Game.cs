@@ -69,7 +69,11 @@ public class Game
     /// (scripts kept from earlier scenes come last).</summary>
     public void Tap(string handler)
     {
-        foreach (MonoBehaviour b in Scripts().OrderBy(s => Engine.IsKept(s.gameObject)))
+        // `tap OBJECT.HANDLER` presses one named button, e.g. `tap ChineseButton.OnClick`.
+        int dot = handler.IndexOf('.');
+        string target = dot > 0 ? handler.Substring(0, dot) : null;
+        handler = handler.Substring(dot + 1);
+        foreach (MonoBehaviour b in Scripts().Where(s => target == null || s.name == target).OrderBy(s => Engine.IsKept(s.gameObject)))
         {
             MethodInfo m = null;
             for (Type t = b.GetType(); t != null && m == null; t = t.BaseType)

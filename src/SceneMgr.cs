@@ -283,6 +283,7 @@ public class SceneMgr
     public void startFight(int mode)
     {
         FightManager.mode = mode;
+        if (NewbeeControl._instance != null) NewbeeControl._instance.recordClick(mode);
         if (LoadingFightMgr._instance != null)
         {
             LoadingFightMgr._instance.beginLoad();

@@ -12,6 +12,7 @@ public static partial class Scenes
         Engine.RegisterScene(First, Loading);
         Engine.RegisterScene("main", MainMenu);
         Engine.RegisterScene("SnakeVsBlock", SnakeVsBlock);
+        Engine.RegisterScene("shop", ShopScreen);
     }
 
     /// <summary>Lines about the game state the screen dump adds (e.g. the player in a fight).</summary>

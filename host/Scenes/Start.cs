@@ -34,7 +34,23 @@ public static partial class Scenes
         Obj("ScreenManager").AddComponent<ScreenManager>();
         Obj("GameSaveData").AddComponent<GameSaveData>();
         Obj("CheckSignature").AddComponent<CheckSignature>();
+        // Mode buttons with their tutorial hints (NewbeeControl shows one), the shop button, and
+        // the language buttons (`tap ChineseButton.OnClick`).
+        NewbeeControl hints = Obj("NewbeeControl").AddComponent<NewbeeControl>();
+        hints.pveRoyaleShouShi = Hint(LocalizedLabel("RoyaleButton", ui, "Battle Royale").transform);
+        hints.classicModeShouShi = Hint(LocalizedLabel("ClassicButton", ui, "Endless Mode").transform);
+        LocalizedLabel("LimitButton", ui, "Time Mode");
+        LocalizedLabel("OnlineButton", ui, "Online Mode");
+        hints.pveBlockShouShi = Hint(LocalizedLabel("BlockButton", ui, "Blocks").transform);
+        hints.skyModeShouShi = Hint(Obj("SkyButton", ui).transform);
+        hints.colorModeShoushi = Hint(Obj("ColorButton", ui).transform);
+        LocalizedLabel("ShopButton", ui, "Shop");
+        Label("EnglishButton", ui, "English").gameObject.AddComponent<I2.Loc.SetLanguage>()._Language = "English";
+        Label("ChineseButton", ui, "中文").gameObject.AddComponent<I2.Loc.SetLanguage>()._Language = "Chinese";
     }
+
+    /// <summary>A tutorial hint on a button: a hand pointing at it.</summary>
+    static GameObject Hint(Transform button) => Label(button.name + "Hint", button, "☝").gameObject;
 
     static void SnakeVsBlock()
     {
