@@ -9,6 +9,7 @@ public static class Program
     {
         string data = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
         if (!string.IsNullOrEmpty(data)) Engine.DataPath = data;
+        RankServer.Start();
         var game = new Game(Console.Out);
         game.Start();
         Console.WriteLine("Commands: wait SECONDS, tap HANDLER, stick X Y, type OBJECT TEXT, screen, quit");

@@ -32,9 +32,9 @@ public class Achivement : MonoBehaviour
     //测试获取排行榜
     private void testGetRank()
     {
-        // Only the "limit_length" board is requested here, and the returned data is not used in
+        // Only the "limitLength" board is requested here, and the returned data is not used in
         // this class.
-        JsonNetwork.get_instance().get_rank_data("limit_length");
+        JsonNetwork.get_instance().get_rank_data("limitLength");
     }
 
     private void jumpBackMain()

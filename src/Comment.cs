@@ -25,7 +25,7 @@ public class Comment : MonoBehaviour {
         if (this.fLastCommentMsgTime <= 0.1f
             || Time.time > this.fLastCommentMsgTime + 60.0f) {
                  KBEngine.Event.fireIn("sendChatMsg", new System.Object[] { "["+GameSaveData.cPlayerName+ "]say:  "
-                     + I2.Loc.ScriptLocalization.Get("I_give_this_game_5_stars_in_Google_Play_Store__And", true) });
+                     + I2.Loc.ScriptLocalization.Get("I give this game 5 stars in Google Play Store, And get 1000 Gold.", true) });
                  this.fLastCommentMsgTime = Time.time;
         }
         Application.OpenURL("market://details?id=com.example.tanchishelaizhan");

@@ -89,7 +89,7 @@ public class Name : MonoBehaviour
         }
         else
         {
-            tmpCmp.SetTerm("Go_To_Shop");
+            tmpCmp.SetTerm("Go to Shop");
         }
 
         tmpCmp = removeadLabel.gameObject.GetComponent<Localize>();
@@ -99,7 +99,7 @@ public class Name : MonoBehaviour
         }
         else
         {
-            tmpCmp.SetTerm("Go_To_Shop");
+            tmpCmp.SetTerm("Go to Shop");
         }
 
     }

@@ -12,6 +12,11 @@ public static partial class Scenes
         Engine.RegisterScene(First, Loading);
         Engine.RegisterScene("main", MainMenu);
         Engine.RegisterScene("SnakeVsBlock", SnakeVsBlock);
+        Engine.RegisterScene("name", NameScreen);
+        Engine.RegisterScene("rank", Rank);
+        Engine.RegisterScene("chat", ChatScreen);
+        Engine.RegisterScene("comment", CommentScreen);
+        Engine.RegisterScene("help", HelpScreen);
     }
 
     /// <summary>Lines about the game state the screen dump adds (e.g. the player in a fight).</summary>

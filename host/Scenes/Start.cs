@@ -14,6 +14,7 @@ public static partial class Scenes
         Obj("LuaLoadMgr").AddComponent<LuaLoadMgr>();
         Obj("clientapp").AddComponent<clientapp>();
         Obj("XiaoMiSDK").AddComponent<XiaoMiSDK>();
+        Obj("JsonNetwork").AddComponent<JsonNetwork>();
         Obj("CheckCreateLogin").AddComponent<CheckCreateLogin>().LoginObj = Engine.Asset(() =>
         {
             var login = new GameObject("Login").AddComponent<KBEngine.Login>();

@@ -57,8 +57,10 @@ namespace UnityEngine
         public static string loadedLevelName => Engine.SceneName;
         [Obsolete] public static void LoadLevel(string name) => Engine.RequestScene(name);
         public static void Quit() { Debug.Log("Application.Quit"); Engine.QuitRequested = true; }
-        /// <summary>No browser here: the address is logged.</summary>
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
+        /// <summary>The addresses OpenURL was given, in order.</summary>
+        public static readonly System.Collections.Generic.List<string> OpenedURLs = new System.Collections.Generic.List<string>();
+        /// <summary>No browser here: the address is recorded and logged.</summary>
+        public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("OpenURL " + url); }
     }
 
     public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, Landscape = 3, LandscapeRight = 4, AutoRotation = 5 }

@@ -33,7 +33,8 @@ namespace UnityEngine
         }
 
         public string url { get; }
-        public bool isDone => request.IsCompleted;
+        // A frame of the player takes real time: each poll gives the request up to one frame's time.
+        public bool isDone => request.IsCompleted || request.Wait((int)(Engine.FrameTime * 1000));
         public string error => isDone ? err : null;
         public string text => isDone ? request.Result : "";
         public override bool keepWaiting => !isDone;
