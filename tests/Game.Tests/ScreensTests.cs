@@ -142,13 +142,14 @@ public class ScreensTests
     }
 
     [Fact]
-    public void RatingSendsTheRpcEachTimeAndChatAtMostOnceAMinute()
+    public void RatingSendsTheRpcAndOpensTheStoreEachTimeAndChatsAtMostOnceAMinute()
     {
         Engine.Reset();
         KBEngine.Event.clear();
         var rec = new Recorder();
         KBEngine.Event.registerIn("publicAvatarRPC", rec, "publicAvatarRPC");
         KBEngine.Event.registerIn("sendChatMsg", rec, "sendChatMsg");
+        Application.OpenedURLs.Clear();
         var comment = new GameObject("Comment").AddComponent<Comment>();
         foreach (var (after, chats) in new[] { (1f, 1), (59f, 1), (1.5f, 2) })
         {
@@ -158,6 +159,7 @@ public class ScreensTests
             Assert.Equal(chats, rec.chats);
         }
         Assert.Equal(3, rec.rpcs);
+        Assert.Equal(3, Application.OpenedURLs.Count(u => u == "market://details?id=com.example.tanchishelaizhan"));
         KBEngine.Event.clear();
     }
 
