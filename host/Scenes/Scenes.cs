@@ -13,6 +13,11 @@ public static partial class Scenes
         Engine.RegisterScene("main", MainMenu);
         Engine.RegisterScene("SnakeVsBlock", SnakeVsBlock);
         Engine.RegisterScene("shop", ShopScreen);
+        Engine.RegisterScene("name", NameScreen);
+        Engine.RegisterScene("rank", Rank);
+        Engine.RegisterScene("chat", ChatScreen);
+        Engine.RegisterScene("comment", CommentScreen);
+        Engine.RegisterScene("help", HelpScreen);
     }
 
     /// <summary>Lines about the game state the screen dump adds (e.g. the player in a fight).</summary>
