@@ -21,6 +21,9 @@ public class Game
     /// <summary>Registers the scene table and loads the first scene.</summary>
     public void Start()
     {
+        // The project's fixed timestep: the game's body path (GameConfig.fMoveBodyClock) and the
+        // head's turn cap (27 degrees = 540 deg/s x 0.05 s) are made for 0.05 s.
+        Time.fixedDeltaTime = 0.05f;
         Scenes.Register();
         Engine.LoadScene(Scenes.First);
         Engine.Step();

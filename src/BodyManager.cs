@@ -177,6 +177,7 @@ public class BodyManager : MonoBehaviour {
 
     public void destroyBody(GameObject body){
         bodyList.Remove(body);
+        lastBody = bodyList[bodyList.Count - 1];
         Destroy(body);
     }
 
@@ -232,8 +233,8 @@ public class BodyManager : MonoBehaviour {
                     body.transform.Find("bodybg").GetComponent<SpriteRenderer>().sprite = FoodSpawn._instance.get_random_lingshi_sprite();
                     body.transform.Find("bodybg").transform.localScale = new Vector3(FoodSpawn.fDieBody2LingShiRate,FoodSpawn.fDieBody2LingShiRate,FoodSpawn.fDieBody2LingShiRate);
                 }
-                body.transform.position = new Vector2 (body.transform.position.x + Random.Range (-0.2f, 0.2f), body.transform.position.y + Random.Range (0.2f, 0.2f));
-                Vector2 pos = new Vector2 (body.transform.position.x + Random.Range (-0.2f, 0.2f), body.transform.position.y + Random.Range (0.2f, 0.2f));
+                body.transform.position = new Vector2 (body.transform.position.x + Random.Range (-0.2f, 0.2f), body.transform.position.y + Random.Range (-0.2f, 0.2f));
+                Vector2 pos = new Vector2 (body.transform.position.x + Random.Range (-0.2f, 0.2f), body.transform.position.y + Random.Range (-0.2f, 0.2f));
                 if (pos.x > GameConfig.maxX - 0.2f ) {
                      pos.x = GameConfig.maxX - 0.2f;
                 } else if (pos.x < GameConfig.minX + 0.2f ) {

@@ -49,7 +49,7 @@ public class EnemySpawn : MonoBehaviour
 			add_a_enemy(false);
 		} 
 		//检测是否需要生成竞技模式的敌人
-		else if((FightManager.mode == GameConfig.limitMode) && (FightManager._instance.allSortSnakeList.Count < GameConfig.limitMode))
+		else if((FightManager.mode == GameConfig.limitMode) && (FightManager._instance.allSortSnakeList.Count < GameConfig.limitEnemyNum+1))
 		{
 			add_a_enemy(false);
 		}   

@@ -12,6 +12,8 @@ public static partial class Scenes
         Engine.RegisterScene(First, Loading);
         Engine.RegisterScene("main", MainMenu);
         Engine.RegisterScene("SnakeVsBlock", SnakeVsBlock);
+        Engine.RegisterScene("fight", Fight);
+        Engine.RegisterScene("gameOver", GameOverScene);
     }
 
     /// <summary>Lines about the game state the screen dump adds (e.g. the player in a fight).</summary>
@@ -19,6 +21,7 @@ public static partial class Scenes
     {
         if (LoadingFightMgr._instance != null && LoadingFightMgr._instance.loadingSprite != null && LoadingFightMgr._instance.loadingSprite.activeSelf)
             yield return "loading spinner: turning";
+        foreach (string line in FightStatus()) yield return line;
     }
 
     static GameObject Obj(string name, Transform parent = null)

@@ -11,7 +11,8 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        /// <summary>Frames per second of the host loop; each frame runs one fixed step.</summary>
+        /// <summary>The length of a frame of the host loop; each frame runs the fixed steps that are
+        /// due (one when Time.fixedDeltaTime equals it, as by default).</summary>
         public const float FrameTime = 0.02f;
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -25,6 +26,7 @@ namespace UnityEngine
         static HashSet<long> contacts = new HashSet<long>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
         static int suspend;
+        static long fixedSteps;
         static string pendingScene;
         internal static bool buildingAssets;
         internal static readonly List<string> guiTexts = new List<string>();
@@ -64,8 +66,8 @@ namespace UnityEngine
             invokes = new List<InvokeEntry>(); coroutines = new List<Coroutine>();
             destroyQueue = new List<KeyValuePair<Object, float>>(); contacts = new HashSet<long>();
             scenes.Clear(); resources.Clear(); guiTexts.Clear(); Errors.Clear(); Played.Clear();
-            suspend = 0; pendingScene = null; SceneName = ""; QuitRequested = false; Frame = 0;
-            Time.time = Time.deltaTime = 0f; Time.inFixed = false;
+            suspend = 0; fixedSteps = 0; pendingScene = null; SceneName = ""; QuitRequested = false; Frame = 0;
+            Time.time = Time.deltaTime = 0f; Time.inFixed = false; Time.fixedDeltaTime = FrameTime;
             Screen.orientation = ScreenOrientation.Landscape;
             Input.Reset();
             Random.InitState(seed);
@@ -95,14 +97,19 @@ namespace UnityEngine
         {
             Frame++;
             Input.BeginFrame();
-            // Fixed step: FixedUpdate, then the trigger pass.
-            Time.inFixed = true;
+            // Fixed steps: FixedUpdate, then the trigger pass, as many as Time.fixedDeltaTime fits
+            // in the time so far (one a frame when it equals the frame time).
             Time.time += FrameTime;
-            RunStarts();
-            foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Fast(b, 0);
-            PhysicsStep();
-            ResumeCoroutines(typeof(WaitForFixedUpdate));
-            Time.inFixed = false;
+            while ((fixedSteps + 1) * (double)Time.fixedDeltaTime <= Frame * (double)FrameTime + 1e-6)
+            {
+                fixedSteps++;
+                Time.inFixed = true;
+                RunStarts();
+                foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Fast(b, 0);
+                PhysicsStep();
+                ResumeCoroutines(typeof(WaitForFixedUpdate));
+                Time.inFixed = false;
+            }
             Time.deltaTime = FrameTime;
             RunStarts();
             foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Fast(b, 1);
