@@ -225,7 +225,8 @@ public static partial class Scenes
             }
             if (FightManager._instance != null) yield return "snakes: " + FightManager._instance.allSortSnakeList.Count;
             GameObject[] food = GameObject.FindGameObjectsWithTag("food");
-            yield return "food: " + food.Length + " (dropped from tails: " + System.Array.FindAll(food, f => f.name.StartsWith("midFood")).Length + ")";
+            int dead = System.Array.FindAll(GameObject.FindGameObjectsWithTag("body"), b => b.GetComponent<body>().isDie).Length;
+            yield return "food: " + food.Length + " (dropped from tails: " + System.Array.FindAll(food, f => f.name.StartsWith("midFood")).Length + "), dead snakes' bodies: " + dead;
             if (NewbeeControlFightScene._instance != null)
                 foreach (GameObject hint in new[] { NewbeeControlFightScene._instance.UseItemShouShiObj, NewbeeControlFightScene._instance.SpeedUpShouShiObj })
                     if (hint != null && hint.activeInHierarchy) yield return "hint shown: " + hint.name;

@@ -99,17 +99,18 @@ namespace UnityEngine
             Input.BeginFrame();
             // Fixed steps: FixedUpdate, then the trigger pass, as many as Time.fixedDeltaTime fits
             // in the time so far (one a frame when it equals the frame time).
+            Time.inFixed = true;
             Time.time += FrameTime;
+            RunStarts();
             while ((fixedSteps + 1) * (double)Time.fixedDeltaTime <= Frame * (double)FrameTime + 1e-6)
             {
                 fixedSteps++;
-                Time.inFixed = true;
-                RunStarts();
                 foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Fast(b, 0);
                 PhysicsStep();
                 ResumeCoroutines(typeof(WaitForFixedUpdate));
-                Time.inFixed = false;
+                RunStarts();
             }
+            Time.inFixed = false;
             Time.deltaTime = FrameTime;
             RunStarts();
             foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Fast(b, 1);
