@@ -458,10 +458,10 @@ public class FightManager : MonoBehaviour
             return;
         }
 
-        // Coins are kills plus a length bonus of roughly log2(length / 50) + 1. The division is
-        // integer, e.g. length 200 gives 200/50 = 4, log2(4) = 2, 2 + 1.1 = 3.1, truncated to 3;
+        // Coins are kills plus a length bonus of roughly log2(length / 50) + 1, e.g. length 200
+        // gives 200/50 = 4, log2(4) = 2, 2 + 1.1 = 3.1, truncated to 3;
         // with 2 kills that makes 5 coins.
-        collectGoldNum = kill + (int)(Mathf.Log10(playerLength / 50) / Mathf.Log10(2) + 1.1);
+        collectGoldNum = kill + (int)(Mathf.Log10(playerLength / 50f) / Mathf.Log10(2) + 1.1);
 
         // lastCollectGoldNum only ever rises, so the label and the "+1" popup fire on increases
         // only, never when the total drops.

@@ -73,10 +73,11 @@ public class FightTests
     // ---- in-process: the rules the rounds rest on ----
 
     /// <summary>A fresh game (as a new process would start) taken from its menu into a fight.</summary>
-    static Game Fight(string modeButton)
+    static Game Fight(string modeButton, string data = null)
     {
         Engine.Reset();
-        Engine.DataPath = HostRun.NewDataFolder();
+        Engine.DataPath = data ?? HostRun.NewDataFolder();
+        GameSaveData.bUseItemFlag = GameSaveData.bSpeedUpFlag = 0;
         KBEngine.Event.clear();
         KBEngine.Login.isClone = false;
         CheckAppUpdate.iCheckUpdateState = 0;
@@ -211,6 +212,9 @@ public class FightTests
         Game game = Fight("jumpClassicMode");
         Assert.Equal("0", Label(game, "collectGoldNumLabel"));
         FightManager.bPlayerStopMoveFlag = true;
+        FightManager.kill = 1;
+        game.Execute("wait 0.02");
+        Assert.Equal("1", Label(game, "collectGoldNumLabel")); // a kill counts however short the snake
         Body(FightManager.playerHeadAll).bodyLen = 200;
         FightManager.kill = 2;
         game.Execute("wait 0.02");
@@ -247,5 +251,23 @@ public class FightTests
         Assert.Equal(dropped + 4, GameObject.FindGameObjectsWithTag("food").Count(f => f.name.StartsWith("midFood")));
         game.Execute("tap speedButtonRelease");
         Assert.DoesNotContain("sprinting", game.Screen());
+    }
+
+    [Fact]
+    public void TheItemHintShowsUntilFourPressesThenTheSpeedUpHintUntilOne()
+    {
+        string data = HostRun.NewDataFolder();
+        Game game = Fight("jumpClassicMode", data);
+        for (int i = 0; i < 3; i++) game.Execute("tap clickUseItemBtn");
+        Assert.Contains("hint shown: UseItemShouShi", game.Screen());
+        Assert.DoesNotContain("hint shown: SpeedUpShouShi", game.Screen());
+        game.Execute("tap clickUseItemBtn");
+        Assert.DoesNotContain("hint shown: UseItemShouShi", game.Screen());
+        Assert.Contains("hint shown: SpeedUpShouShi", game.Screen());
+        game.Execute("tap clickSpeedUpBtn");
+        Assert.DoesNotContain("hint shown", game.Screen());
+
+        game = Fight("jumpClassicMode", data); // the presses were saved
+        Assert.DoesNotContain("hint shown", game.Screen());
     }
 }
