@@ -220,8 +220,10 @@ public static partial class Scenes
             {
                 Vector3 pos = p.transform.position;
                 Transform h = p.transform.Find("head");
-                yield return string.Format(System.Globalization.CultureInfo.InvariantCulture, "player: {5} at ({0:0.00}, {1:0.00}), length {2}{3}{4}",
-                    pos.x, pos.y, h.GetComponent<BodyManager>().bodyLen, h.GetComponent<InputMgr>().isRun() ? ", sprinting" : "", h.GetComponent<head>().iGameOver ? ", game over" : "", p.transform.Find("name").GetComponent<HeadName>().cName);
+                string name = p.transform.Find("name").GetComponent<HeadName>().cName;
+                yield return string.Format(System.Globalization.CultureInfo.InvariantCulture, "player: {0} at ({1:0.00}, {2:0.00}), length {3}{4}{5}",
+                    name, pos.x, pos.y, h.GetComponent<BodyManager>().bodyLen,
+                    h.GetComponent<InputMgr>().isRun() ? ", sprinting" : "", h.GetComponent<head>().iGameOver ? ", game over" : "");
             }
             if (FightManager._instance != null) yield return "snakes: " + FightManager._instance.allSortSnakeList.Count;
             GameObject[] food = GameObject.FindGameObjectsWithTag("food");
