@@ -18,6 +18,8 @@ public static partial class Scenes
         Engine.RegisterScene("chat", ChatScreen);
         Engine.RegisterScene("comment", CommentScreen);
         Engine.RegisterScene("help", HelpScreen);
+        Engine.RegisterScene("fight", Fight);
+        Engine.RegisterScene("gameOver", GameOverScene);
     }
 
     /// <summary>Lines about the game state the screen dump adds (e.g. the player in a fight).</summary>
@@ -25,6 +27,7 @@ public static partial class Scenes
     {
         if (LoadingFightMgr._instance != null && LoadingFightMgr._instance.loadingSprite != null && LoadingFightMgr._instance.loadingSprite.activeSelf)
             yield return "loading spinner: turning";
+        foreach (string line in FightStatus()) yield return line;
     }
 
     static GameObject Obj(string name, Transform parent = null)
