@@ -13,7 +13,6 @@ public class CameraFollow: MonoBehaviour{
    
     // Use this for initialization
     void  Start (){
-		playerBodyManager = headAll.transform.Find ("head").GetComponent<BodyManager>();
         iOrigCameraZ = this.transform.position.z;
 
         if (FightManager.mode == GameConfig.pveRoyaleMode ) {
@@ -46,12 +45,13 @@ public class CameraFollow: MonoBehaviour{
     private void countTimeRepeat()
     {
         float fScale = 1;
-        int bodyLen = playerBodyManager.bodyLen;
 
         if (headAll == null)
         {
             return;
         }
+        if (playerBodyManager == null) playerBodyManager = headAll.transform.Find ("head").GetComponent<BodyManager>();
+        int bodyLen = playerBodyManager.bodyLen;
 
         // Only re-zooms once length has grown at least 4% past the last zoom. Shrinking never
         // zooms back in.

@@ -24,6 +24,9 @@ namespace KBEngine
 
         public static SkillBox skillbox = new SkillBox();
 
+        /// <summary>This avatar's snake in the free-for-all room, from SceneMgr.onCreatePvpPlayer.</summary>
+        public GameObject headAllObj;
+
         public Avatar()
 			: base()
 		{
@@ -71,6 +74,8 @@ namespace KBEngine
 				// would keep receiving in-events.
 				Event.deregisterIn(this);
 			}
+			// An avatar leaving the room (or the server) dies there.
+			SceneMgr.GetInstance().playerDie(headAllObj);
 		}
 
         public void relive(byte type)
@@ -198,6 +203,8 @@ namespace KBEngine
                 // Listeners get entity_uuid, the entity id and the entity itself, in that order.
                 Event.fireOut("onAvatarEnterWorld", new object[] { KBEngineApp.app.entity_uuid, this.id, this });
 			}
+			// Entering the free-for-all room's world gives the avatar its snake (the login's entry, in another mode, none).
+			if (FightManager.mode == GameConfig.pvpFreeMode) headAllObj = SceneMgr.GetInstance().onCreatePvpPlayer(this);
 
 		}
 
@@ -303,6 +310,7 @@ namespace KBEngine
         public void killSoundInfo(object oAllKill, object oContinueKill, object oWinName, object oLoseName)
         {
             Event.fireOut("killSoundInfo", new object[] { this, oAllKill, oContinueKill, oWinName, oLoseName});
+            SceneMgr.GetInstance().serverSendKillSoundInfo((int)oAllKill, (int)oContinueKill, (string)oWinName, (string)oLoseName);
         }
 
         public void wantEnterPvpFreeRoom()
@@ -366,6 +374,12 @@ namespace KBEngine
         public void set_libao(object old) { fireCommonProp("libao", old); }
         public void set_removead(object old) { fireCommonProp("removead", old); }
         public void set_useSkin(object old) { fireCommonProp("useSkin", old); }
+
+        // The room's values reach the avatar's snake; the login's first values come before it has one.
+        public void set_bodyLen(object old) { SceneMgr.GetInstance().setBodyLen(headAllObj, (int)getDefinedProperty("bodyLen")); }
+        public void set_name(object old) { if (headAllObj != null) SceneMgr.GetInstance().setHeadName(headAllObj, (string)getDefinedProperty("name")); }
+        public void set_kill(object old) { SceneMgr.GetInstance().setKill(headAllObj, (int)getDefinedProperty("kill")); }
+        public void set_position(object old) { if (headAllObj != null) SceneMgr.GetInstance().setOtherPlayerTargetPosition(this, headAllObj, new Vector2(position.x, position.y)); }
 
     }
 }

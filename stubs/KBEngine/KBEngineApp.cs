@@ -25,6 +25,7 @@ namespace KBEngine
         readonly List<Action> replies = new List<Action>();
         static readonly Dictionary<string, Type> entityTypes = new Dictionary<string, Type>();
         internal readonly Server server;
+        UnityEngine.Vector3 sentPosition;
 
         public KBEngineApp(KBEngineArgs args)
         {
@@ -46,17 +47,20 @@ namespace KBEngine
         public void login(string username, string password, byte[] datas) => server.login(username, password, datas, false);
         public void createAccount(string username, string password, byte[] datas) => server.login(username, password, datas, true);
 
-        /// <summary>Handles the in-events, then what the server sent back.</summary>
+        /// <summary>Applies what the server sent since the last tick, then handles the in-events (their
+        /// answers come on the next tick, as over a network) and sends the player's moved position.</summary>
         public void process()
         {
             if (!Server.Online && server.connected) { drop(); Event.fireOut("onDisableConnect"); } // the server went away
-            Event.processInEvents();
             while (replies.Count > 0)
             {
                 Action a = replies[0];
                 replies.RemoveAt(0);
                 try { a(); } catch (Exception e) { UnityEngine.Debug.LogException(e); }
             }
+            Event.processInEvents();
+            Entity p = player();
+            if (p != null && p.position != sentPosition) { sentPosition = p.position; server.updatePosition(p.id, p.position); }
         }
 
         public void destroy()
@@ -98,6 +102,23 @@ namespace KBEngine
             if (!entities.TryGetValue(id, out Entity e)) return;
             e.onDestroy();
             entities.Remove(id);
+        }
+
+        /// <summary>The entity enters the world (a space, e.g. the free-for-all room) at that position.</summary>
+        internal void enterWorld(int id, UnityEngine.Vector3 position)
+        {
+            if (!entities.TryGetValue(id, out Entity e)) return;
+            e.position = position;
+            e.onEnterWorld();
+        }
+
+        /// <summary>The entity's position as the server sends it: reaches the script as set_position(old).</summary>
+        internal void updatePosition(int id, UnityEngine.Vector3 position)
+        {
+            if (!entities.TryGetValue(id, out Entity e)) return;
+            object old = e.position;
+            e.position = position;
+            callSetter(e, "position", old);
         }
 
         internal void updateProperty(int id, string name, object value)

@@ -1,4 +1,5 @@
-// Plain in-process stand-in of the game's KBEngine server (no network): accounts, avatars, chat, records and ranks, kept in a JSON file.
+// Plain in-process stand-in of the game's KBEngine server (no network): accounts, avatars, chat, records and ranks, kept in a JSON file,
+// and the free-for-all room.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,10 +27,14 @@ namespace KBEngine
             { "maxClassicLength", 0 }, { "maxClassicKill", 0 }, { "maxLimitLength", 0 }, { "maxLimitKill", 0 },
             { "maxPvpFreeLength", 0 }, { "maxPvpFreeKill", 0 }, { "maxPveRoyaleChicken", 0 }, { "maxPveBlockScore", 0 },
             { "classicLengthRank", 0 }, { "classicKillRank", 0 }, { "limitLengthRank", 0 }, { "limitKillRank", 0 },
-            { "directionX", 0f }, { "directionY", 0f }, { "speed", 0f }, { "sendTime", 0f },
+            { "directionX", 0f }, { "directionY", 0f }, { "speed", 0f }, { "sendTime", 0f }, { "kill", 0 },
         };
         // These change all the time in play: a change alone doesn't rewrite the file.
-        static readonly HashSet<string> volatileProps = new HashSet<string> { "bodyLen", "directionX", "directionY", "speed", "sendTime" };
+        static readonly HashSet<string> volatileProps = new HashSet<string> { "bodyLen", "directionX", "directionY", "speed", "sendTime", "kill" };
+        // The free-for-all room: a snake enters with the game's start length (GameConfig.playerPveInitBodyLen)
+        // at a random place within 4/5 of the map's half-size (GameConfig.maxX 10.24), as the game places its snakes.
+        const int roomStartLen = 36;
+        const float roomStartRange = 10.24f * 4f / 5f;
         const int chatKept = 100;
         static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
 
@@ -45,7 +50,7 @@ namespace KBEngine
         internal class AccountRec { public string password; public List<ulong> avatars = new List<ulong>(); }
         internal class AvatarRec { public ulong dbid; public bool rated; public Dictionary<string, object> props = new Dictionary<string, object>(); }
         internal class RankRow { public ulong dbid; public string name; public int value; }
-        class Ent { public int id; public string className; public string account; public AvatarRec av; public bool alive = true; }
+        class Ent { public int id; public string className; public string account; public AvatarRec av; public bool alive = true; public bool inRoom; public Vector3 position; }
 
         readonly KBEngineApp client;
         readonly Data data;
@@ -160,9 +165,9 @@ namespace KBEngine
                 case ("Avatar", false, "reqEnemyName"):
                     callClient(e, "onReqEnemyName", data.avatars.Values.Where(x => x != av).Select(x => x.props["name"]).ToList());
                     break;
-                case ("Avatar", false, "playerGameOver"): e.alive = false; break;
+                case ("Avatar", false, "playerGameOver"): e.alive = false; leaveRoom(e); break;
                 case ("Avatar", false, "sendUserRecordToBase"): rank(av, (string)a[0], Convert.ToInt32(a[1]), (string)a[2]); break;
-                case ("Avatar", false, "wantEnterPvpFreeRoom"): break; // the room is served by the free-for-all issue
+                case ("Avatar", false, "wantEnterPvpFreeRoom"): enterRoom(e); break;
 
                 default: Dbg.ERROR_MSG("Server: " + e.className + " has no " + (cell ? "cell" : "base") + " method " + method); break;
             }
@@ -243,7 +248,37 @@ namespace KBEngine
             w[0] += count;
             w[1] += count;
             if (kills.TryGetValue(e.id, out int[] l)) l[1] = 0; // the reporter died: its run of kills ends
+            if (ents.TryGetValue(winId, out Ent win) && win.av != null) set(win.av, "kill", w[0]);
             foreach (Ent o in ents.Values.Where(x => x.av != null)) callClient(o, "killSoundInfo", w[0], w[1], winName, loseName);
         }
+
+        /// <summary>The player's position as its client sends it.</summary>
+        internal void updatePosition(int eid, Vector3 position)
+        {
+            if (ents.TryGetValue(eid, out Ent e)) e.position = position;
+        }
+
+        // The avatar enters the free-for-all room: a start place and length, no kills yet; its client sees it enter the room's world.
+        void enterRoom(Ent e)
+        {
+            e.inRoom = true;
+            e.position = new Vector3(UnityEngine.Random.Range(-roomStartRange, roomStartRange), UnityEngine.Random.Range(-roomStartRange, roomStartRange), 0f);
+            kills[e.id] = new int[2];
+            set(e.av, "kill", 0);
+            set(e.av, "bodyLen", roomStartLen);
+            int id = e.id;
+            Vector3 p = e.position;
+            client.post(() => client.enterWorld(id, p));
+            Dbg.DEBUG_MSG("Server: " + e.av.props["name"] + " enters the free-for-all room at " + place(e) + ", length " + roomStartLen);
+        }
+
+        void leaveRoom(Ent e)
+        {
+            if (!e.inRoom) return;
+            e.inRoom = false;
+            Dbg.DEBUG_MSG("Server: " + e.av.props["name"] + " leaves the free-for-all room at " + place(e) + ", length " + e.av.props["bodyLen"] + ", kills " + e.av.props["kill"]);
+        }
+
+        static string place(Ent e) => string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00})", e.position.x, e.position.y);
     }
 }
