@@ -44,6 +44,7 @@ public class XLuaTests
     public void ACSharpExceptionComesBackToLuaAsACatchableError()
     {
         XLua.LuaEnv env = Env();
+        FightManager.mode = GameConfig.classicMode;
         object[] r = env.DoString("return pcall(function() CS.SceneMgr.GetInstance():setHeadName(nil, 'x') end)");
         Assert.Equal(false, r[0]);
         Assert.Contains("c# exception", (string)r[1]);
