@@ -74,7 +74,7 @@ namespace KBEngine
 				// would keep receiving in-events.
 				Event.deregisterIn(this);
 			}
-			// An avatar leaving the room (or the server) dies there.
+			// An avatar that goes (another client's out of the room, or this one at a disconnect) dies in the room.
 			SceneMgr.GetInstance().playerDie(headAllObj);
 		}
 
@@ -203,7 +203,8 @@ namespace KBEngine
                 // Listeners get entity_uuid, the entity id and the entity itself, in that order.
                 Event.fireOut("onAvatarEnterWorld", new object[] { KBEngineApp.app.entity_uuid, this.id, this });
 			}
-			// Entering the free-for-all room's world gives the avatar its snake (the login's entry, in another mode, none).
+			// Entering the free-for-all room's world gives the avatar its snake; in an offline fight (a late login)
+			// onCreatePvpPlayer would add a second player snake.
 			if (FightManager.mode == GameConfig.pvpFreeMode) headAllObj = SceneMgr.GetInstance().onCreatePvpPlayer(this);
 
 		}
