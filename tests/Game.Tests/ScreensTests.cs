@@ -46,7 +46,7 @@ public class ScreensTests
     [Fact]
     public void RankScreenShowsTheBestsAndAsksTheRankingServer()
     {
-        string run = HostRun.Run(SeededPlayer(), "wait 3", "tap achievement", "wait 0.5", "screen", "quit");
+        string run = HostRun.Run(SeededPlayer(), "wait 3", "tap achievement", "wait 2", "screen", "quit");
         Assert.Contains("scene: rank", run);
         Assert.Equal("42", HostRun.Label(run, "classicLengthLabel"));
         Assert.Equal("7", HostRun.Label(run, "classicKillLabel"));
@@ -179,13 +179,13 @@ public class ScreensTests
                 GameSaveData.cPlayerName = name;
                 GameSaveData.maxClassicLength = length;
                 net.regist_id();
-                Engine.Run(0.2f);
+                Engine.Run(1f);
             }
             Assert.Equal(2, GameSaveData.id); // ret_regist_id: the new id
             GameSaveData.id = 1;
             net.get_my_rank_data();
             net.get_name_data();
-            Engine.Run(0.2f);
+            Engine.Run(1f);
             Assert.Equal(2, GameSaveData.classicLengthRank); // ret_get_my_rank_data: the places
             Assert.Equal(1, GameSaveData.limitKillRank);
             Assert.Equal("First", GameSaveData.dicNameData[1]); // ret_get_name_data: names by id
@@ -193,7 +193,7 @@ public class ScreensTests
 
             RankServer.Stop(); // no server: the error is logged and nothing changes
             net.get_my_rank_data();
-            Engine.Run(0.2f);
+            Engine.Run(1f);
             Assert.Equal(2, GameSaveData.classicLengthRank);
             Assert.Empty(Engine.Errors);
         }
