@@ -171,6 +171,7 @@ public static partial class Scenes
         fm.itemRoyaleSprite = Add<UISprite>("itemRoyaleSprite", fm.soundMsgForRoyalePanel.transform);
         fm.loseNameForRoyaleLabel = Label("loseNameForRoyaleLabel", fm.soundMsgForRoyalePanel.transform);
         fm.winRoyaleLabel = Label("winRoyaleLabel", ui);
+        Royale(royale, royaleScene, royaleHud, create, fm, ui);
 
         NewbeeControlFightScene hints = Obj("NewbeeControlFightScene", ui).AddComponent<NewbeeControlFightScene>();
         hints.UseItemShouShiObj = Obj("UseItemShouShi", ui);
@@ -232,6 +233,7 @@ public static partial class Scenes
             if (NewbeeControlFightScene._instance != null)
                 foreach (GameObject hint in new[] { NewbeeControlFightScene._instance.UseItemShouShiObj, NewbeeControlFightScene._instance.SpeedUpShouShiObj })
                     if (hint != null && hint.activeInHierarchy) yield return "hint shown: " + hint.name;
+            foreach (string line in RoyaleStatus()) yield return line;
         }
         GameOver over = Object.FindObjectOfType<GameOver>();
         if (over != null && over.newRecordObj != null && over.newRecordObj.activeInHierarchy) yield return "new record";
