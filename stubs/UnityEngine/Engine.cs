@@ -96,6 +96,9 @@ namespace UnityEngine
         /// <summary>Runs one frame of FrameTime seconds.</summary>
         public static void Step()
         {
+            // A Destroy from a typed command (a button's handler runs in Unity's Update) is done
+            // before the next frame's physics, as at the end of that frame.
+            FlushDestroys();
             Frame++;
             Input.BeginFrame();
             // Fixed steps: FixedUpdate, then the trigger pass, as many as Time.fixedDeltaTime fits
@@ -121,8 +124,7 @@ namespace UnityEngine
             guiTexts.Clear();
             foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Fast(b, 3);
             ResumeCoroutines(typeof(WaitForEndOfFrame));
-            for (int i = 0; i < destroyQueue.Count; i++)
-                if (destroyQueue[i].Value <= Time.time) { Object o = destroyQueue[i].Key; destroyQueue.RemoveAt(i--); if (o) DestroyNow(o); }
+            FlushDestroys();
             Compact();
             if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadScene(s); }
         }
@@ -345,6 +347,12 @@ namespace UnityEngine
         }
 
         // ---- Destroy ----
+        static void FlushDestroys()
+        {
+            for (int i = 0; i < destroyQueue.Count; i++)
+                if (destroyQueue[i].Value <= Time.time) { Object o = destroyQueue[i].Key; destroyQueue.RemoveAt(i--); if (o) DestroyNow(o); }
+        }
+
         internal static void QueueDestroy(Object o, float t) => destroyQueue.Add(new KeyValuePair<Object, float>(o, Time.time + t));
 
         internal static void DestroyNow(Object o)
