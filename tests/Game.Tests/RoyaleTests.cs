@@ -56,6 +56,7 @@ public class RoyaleTests
         KBEngine.Login.isClone = false;
         CheckAppUpdate.iCheckUpdateState = 0;
         GameConfig.bTestAIPlayer = false;
+        GameSaveData.maxPveRoyaleChicken = 0;
         var game = new Game(new StringWriter());
         game.Start();
         game.Execute("wait 1.5");
@@ -360,5 +361,7 @@ public class RoyaleTests
         Assert.Equal("1", Label(game, "royaleRankNumLabel"));
         Assert.Equal("WINNER WINNER, CHICKEN DINNER!", Label(game, "royaleTipsLabel"));
         Assert.Equal("+20", Label(game, "royaleMoneyNumLabel")); // (29 + 2 - 1) / 3, doubled
+        game.Execute("wait 0.1");
+        Assert.Equal(1, GameSaveData.maxPveRoyaleChicken); // the server counts the win
     }
 }
