@@ -83,7 +83,7 @@ public static partial class Scenes
         Obj("AdmobDlg").AddComponent<AdmobDlg>();
         Obj("ScreenManager").AddComponent<ScreenManager>();
 
-        // The world: the classic map's walls, the royale map (its issue fills it), the magnet that
+        // The world: the classic map's walls, the royale map (Royale.cs fills it), the magnet that
         // each head clones (kept off the map), the spawners and the camera.
         GameObject classic = Obj("classicScene");
         Rock("RockRight", classic, new Vector3(GameConfig.maxX + 0.5f, 0f, 0f), new Vector3(1f, 2 * GameConfig.maxY + 2f, 1f));
@@ -157,7 +157,7 @@ public static partial class Scenes
         foreach (string f in new[] { "firstBlood", "doubleKill", "tripleKill", "quatreKill", "pentaKill", "killingSpree", "dominating", "rampage", "unstoppable", "godLike", "legendary", "royaleBoom" })
             typeof(FightManager).GetField(f + "AC").SetValue(fm, Sound(f + "AC"));
 
-        // Battle royale's part of the HUD (its issue fills it): placeholders shown only in royale.
+        // Battle royale's part of the HUD, shown only in royale (Royale.cs adds the rest).
         GameObject royaleHud = Obj("royaleHud", ui);
         fm.arrRoyaleShowObj.Add(royaleHud);
         royale.runPoisionCircleSprite = Obj("runPoisionCircleSprite", royaleHud.transform);

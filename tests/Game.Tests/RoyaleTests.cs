@@ -108,16 +108,21 @@ public class RoyaleTests
         RoyaleSpawn spawn = RoyaleSpawn._instance;
         Assert.Equal(new[] { "fire", "bomb", "telescope", "bat", "fire", "bomb", "telescope", "fire", "bomb", "bat" }, PlayerBag.arrItem.Select(i => i.tag));
 
+        PlayerBag.arrItem.RemoveRange(2, 8);
+        FightManager._instance.refreshItemBtn();
+        Assert.Contains("item bar: fireCircle bombCircle, ", game.Screen());
+
         // A pickup on the map, run over by the player's head, goes to the back of the bag, hidden.
         GameObject bat = Object.Instantiate(spawn.batPrefab, Player.transform.position, Quaternion.identity);
         game.Execute("wait 0.06");
-        Assert.Equal(11, PlayerBag.getItemCnt());
+        Assert.Equal(3, PlayerBag.getItemCnt());
         Assert.Same(bat, PlayerBag.arrItem.Last());
         Assert.False(bat.activeSelf);
-        Assert.Equal("11", Label(game, "royaleItemNumLabel"));
+        Assert.Equal("3", Label(game, "royaleItemNumLabel"));
+        Assert.Contains("item bar: fireCircle bombCircle bianfuCircle, ", game.Screen());
 
         // Twenty at most: the rest stay where they are.
-        for (int i = 0; i < 9; i++) PlayerBag.addItem(Item(spawn.firePrefab));
+        for (int i = 0; i < 17; i++) PlayerBag.addItem(Item(spawn.telescopePrefab));
         GameObject extra = Item(spawn.bombPrefab);
         PlayerBag.addItem(extra);
         Assert.Equal(GameConfig.maxBagItem, PlayerBag.getItemCnt());
@@ -129,7 +134,7 @@ public class RoyaleTests
         game.Execute("tap useItemBtnRelease");
         Assert.Equal("usedItem", first.tag);
         Assert.Equal("bomb", PlayerBag.getItem().tag);
-        Assert.Contains("item bar: bombCircle wangYuanJingCircle bianfuCircle", game.Screen());
+        Assert.Contains("item bar: bombCircle bianfuCircle wangYuanJingCircle, ", game.Screen());
 
         // A dying snake's bag scatters next to it; dropped items vanish 10 s later.
         GameObject enemy = Enemies()[0];
