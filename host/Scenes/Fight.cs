@@ -83,7 +83,7 @@ public static partial class Scenes
         Obj("AdmobDlg").AddComponent<AdmobDlg>();
         Obj("ScreenManager").AddComponent<ScreenManager>();
 
-        // The world: the classic map's walls, the royale map (its issue fills it), the magnet that
+        // The world: the classic map's walls, the royale map (Royale.cs fills it), the magnet that
         // each head clones (kept off the map), the spawners and the camera.
         GameObject classic = Obj("classicScene");
         Rock("RockRight", classic, new Vector3(GameConfig.maxX + 0.5f, 0f, 0f), new Vector3(1f, 2 * GameConfig.maxY + 2f, 1f));
@@ -157,7 +157,7 @@ public static partial class Scenes
         foreach (string f in new[] { "firstBlood", "doubleKill", "tripleKill", "quatreKill", "pentaKill", "killingSpree", "dominating", "rampage", "unstoppable", "godLike", "legendary", "royaleBoom" })
             typeof(FightManager).GetField(f + "AC").SetValue(fm, Sound(f + "AC"));
 
-        // Battle royale's part of the HUD (its issue fills it): placeholders shown only in royale.
+        // Battle royale's part of the HUD, shown only in royale (Royale.cs adds the rest).
         GameObject royaleHud = Obj("royaleHud", ui);
         fm.arrRoyaleShowObj.Add(royaleHud);
         royale.runPoisionCircleSprite = Obj("runPoisionCircleSprite", royaleHud.transform);
@@ -171,6 +171,7 @@ public static partial class Scenes
         fm.itemRoyaleSprite = Add<UISprite>("itemRoyaleSprite", fm.soundMsgForRoyalePanel.transform);
         fm.loseNameForRoyaleLabel = Label("loseNameForRoyaleLabel", fm.soundMsgForRoyalePanel.transform);
         fm.winRoyaleLabel = Label("winRoyaleLabel", ui);
+        Royale(royale, royaleScene, royaleHud, create, fm, ui);
 
         NewbeeControlFightScene hints = Obj("NewbeeControlFightScene", ui).AddComponent<NewbeeControlFightScene>();
         hints.UseItemShouShiObj = Obj("UseItemShouShi", ui);
@@ -232,6 +233,7 @@ public static partial class Scenes
             if (NewbeeControlFightScene._instance != null)
                 foreach (GameObject hint in new[] { NewbeeControlFightScene._instance.UseItemShouShiObj, NewbeeControlFightScene._instance.SpeedUpShouShiObj })
                     if (hint != null && hint.activeInHierarchy) yield return "hint shown: " + hint.name;
+            foreach (string line in RoyaleStatus()) yield return line;
         }
         GameOver over = Object.FindObjectOfType<GameOver>();
         if (over != null && over.newRecordObj != null && over.newRecordObj.activeInHierarchy) yield return "new record";
