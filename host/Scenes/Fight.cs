@@ -103,7 +103,6 @@ public static partial class Scenes
         GameObject cameraObj = Obj("Main Camera");
         cameraObj.tag = "MainCamera";
         cameraObj.transform.position = new Vector3(0f, 0f, -10f);
-        cameraObj.AddComponent<Camera>();
         cameraObj.AddComponent<tk2dCamera>();
         CreateHeadMgr create = Obj("CreateHeadMgr").AddComponent<CreateHeadMgr>();
         create.defaultSkinPrefab = skin;

@@ -7,12 +7,10 @@ public class UISprite : MonoBehaviour
 {
     public string spriteName = "";
     public float fillAmount = 1f;
-    public Color color = Color.white;
 }
 
 public class UIButton : MonoBehaviour
 {
-    public bool isEnabled = true;
 }
 
 /// <summary>A scrolling list of text lines.</summary>
@@ -38,15 +36,11 @@ public class UIEventListener : MonoBehaviour
     public delegate void KeyCodeDelegate(GameObject go, KeyCode key);
 }
 
-/// <summary>A tween plays over its duration from its start; only the playing state is kept.</summary>
+/// <summary>NGUI's tweens animate the art; nothing is drawn here, so they only take the calls.</summary>
 public class UITweener : MonoBehaviour
 {
-    public float duration = 1f;
-    public bool isPlaying { get; private set; }
-    float startTime;
-    public void ResetToBeginning() { startTime = Time.time; }
-    public void Play() { startTime = Time.time; isPlaying = true; enabled = true; }
-    void Update() { if (isPlaying && Time.time >= startTime + duration) isPlaying = false; }
+    public void ResetToBeginning() { }
+    public void Play() { }
 }
 public class TweenPosition : UITweener { }
 public class TweenRotation : UITweener { }

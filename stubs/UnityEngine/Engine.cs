@@ -16,7 +16,6 @@ namespace UnityEngine
         public const float FrameTime = 0.02f;
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         static List<GameObject> objects = new List<GameObject>();
         static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static List<Collider> colliders = new List<Collider>();
@@ -40,16 +39,12 @@ namespace UnityEngine
         public static readonly List<Exception> Errors = new List<Exception>();
         /// <summary>The texts drawn by GUI.Label in the last OnGUI pass.</summary>
         public static IReadOnlyList<string> GuiTexts => guiTexts;
-        /// <summary>The clips played through AudioSource.Play, in order.</summary>
-        public static readonly List<string> Played = new List<string>();
         /// <summary>Where Application.persistentDataPath points; the host or a test sets it.</summary>
         public static string DataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "snake-game");
         /// <summary>Folder searched by Resources.Load for data files.</summary>
         public static string ResourcesPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
-        public static void RegisterResource(string path, Object asset) => resources[path] = asset;
-        internal static Object Resource(string path) => resources.TryGetValue(path, out Object o) ? o : null;
 
         /// <summary>Builds a prefab: objects made inside are assets, outside every scene and life cycle.</summary>
         public static GameObject Asset(Func<GameObject> build)
@@ -66,11 +61,10 @@ namespace UnityEngine
             objects = new List<GameObject>(); behaviours = new List<MonoBehaviour>(); colliders = new List<Collider>();
             invokes = new List<InvokeEntry>(); coroutines = new List<Coroutine>();
             destroyQueue = new List<KeyValuePair<Object, float>>(); contacts = new HashSet<long>();
-            scenes.Clear(); resources.Clear(); guiTexts.Clear(); Errors.Clear(); Played.Clear();
+            scenes.Clear(); guiTexts.Clear(); Errors.Clear();
             suspend = 0; fixedSteps = 0; pendingScene = null; SceneName = ""; QuitRequested = false; Frame = 0;
             Time.time = Time.deltaTime = 0f; Time.inFixed = false; Time.fixedDeltaTime = FrameTime;
             Screen.orientation = ScreenOrientation.Landscape;
-            Input.Reset();
             Random.InitState(seed);
         }
 
@@ -100,7 +94,6 @@ namespace UnityEngine
             // before the next frame's physics, as at the end of that frame.
             FlushDestroys();
             Frame++;
-            Input.BeginFrame();
             // Fixed steps: FixedUpdate, then the trigger pass, as many as Time.fixedDeltaTime fits
             // in the time so far (one a frame when it equals the frame time).
             Time.inFixed = true;
@@ -111,7 +104,6 @@ namespace UnityEngine
                 fixedSteps++;
                 foreach (MonoBehaviour b in Snapshot()) if (b.isActiveAndEnabled && b.started) Fast(b, 0);
                 PhysicsStep();
-                ResumeCoroutines(typeof(WaitForFixedUpdate));
                 RunStarts();
             }
             Time.inFixed = false;
@@ -251,19 +243,6 @@ namespace UnityEngine
             Output(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         }
 
-        internal static void Send(GameObject go, string method, object value, bool require)
-        {
-            bool found = false;
-            foreach (Component c in go.components.ToArray())
-            {
-                if (!(c is MonoBehaviour b) || b.destroyed) continue;
-                MethodInfo m = value == null ? FindMethod(b.GetType(), method, 0) : null;
-                if (m != null) { found = true; Call(b, method); continue; }
-                if (FindMethod(b.GetType(), method, 1) != null) { found = true; Call(b, method, value); }
-            }
-            if (!found && require) Debug.LogError("SendMessage " + method + " has no receiver!");
-        }
-
         // ---- Invoke ----
         class InvokeEntry { public MonoBehaviour owner; public string name; public MethodInfo method; public float time, rate; public bool done; }
 
@@ -276,11 +255,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour b, string name)
         {
             foreach (InvokeEntry e in invokes) if (e.owner == b && (name == null || e.name == name)) e.done = true;
-        }
-        internal static bool IsInvoking(MonoBehaviour b, string name)
-        {
-            foreach (InvokeEntry e in invokes) if (e.owner == b && !e.done && e.name == name) return true;
-            return false;
         }
         static void RunInvokes()
         {
@@ -330,7 +304,7 @@ namespace UnityEngine
                 object w = c.waitFor;
                 bool go;
                 if (phase != null) go = w != null && w.GetType() == phase;
-                else if (w is WaitForEndOfFrame || w is WaitForFixedUpdate) go = false;
+                else if (w is WaitForEndOfFrame) go = false;
                 else if (w is float t) go = Time.time >= t - 1e-4f;
                 else if (w is int f) go = Frame > f;
                 else if (w is Coroutine inner) go = inner.done;
@@ -415,7 +389,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+            var go = new GameObject(src.name) { tag = src.tag };
             go.activeSelfFlag = src.activeSelfFlag;
             map[src] = go;
             map[src.transform] = go.transform;
@@ -446,7 +420,7 @@ namespace UnityEngine
                     bool stub = t.Assembly == typeof(Engine).Assembly;
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (!stub && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                        if (!stub && !f.IsPublic) continue;
                         if (f.IsInitOnly || f.IsNotSerialized) continue;
                         if (!stub && !Serializable(f.FieldType)) continue;
                         f.SetValue(pair.Value, CopyValue(f.GetValue(pair.Key), map));

@@ -1,5 +1,5 @@
-// Stand-in for Unity's art, sound and camera components. Nothing is drawn or heard: the values
-// are kept, and a played sound is recorded (AudioSource.playCount, Engine.Played).
+// Stand-in for Unity's art and sound components. Nothing is drawn or heard: the values
+// are kept, and a playing sound is marked (AudioSource.isPlaying).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,12 +10,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool loop, mute;
-        public int playCount;
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; playCount++; Engine.Played.Add(clip == null ? "(no clip)" : clip.name); }
-        public void Stop() { isPlaying = false; }
+        public void Play() { isPlaying = true; }
     }
 
     public class Shader : Object
@@ -57,25 +53,5 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text = "";
-    }
-
-    public class Camera : Behaviour
-    {
-        public float orthographicSize = 5f;
-        public static Camera main
-        {
-            get
-            {
-                foreach (GameObject go in Engine.Live())
-                    if (go.tag == "MainCamera" && go.activeInHierarchy) { Camera c = go.GetComponent<Camera>(); if (c != null && c.enabled) return c; }
-                return null;
-            }
-        }
-        public Vector3 ScreenToWorldPoint(Vector3 p)
-        {
-            float h = orthographicSize, w = h * Screen.width / Screen.height;
-            Vector3 c = transform.position;
-            return new Vector3(c.x + (p.x / Screen.width * 2f - 1f) * w, c.y + (p.y / Screen.height * 2f - 1f) * h, p.z);
-        }
     }
 }

@@ -13,25 +13,12 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get => inFixed ? fixedDeltaTime : dt; internal set => dt = value; }
         public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
-        public static float realtimeSinceStartup => time;
-        public static int frameCount => Engine.Frame;
     }
 
+    /// <summary>The phone's touch screen; the host gives no mouse presses, so none is down.</summary>
     public static class Input
     {
-        static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-        static bool[] next = new bool[3];
-        public static Vector3 mousePosition { get; set; }
-        public static bool GetMouseButton(int b) => held[b];
-        public static bool GetMouseButtonDown(int b) => down[b];
-        public static bool GetMouseButtonUp(int b) => up[b];
-        /// <summary>The host presses or releases a mouse button; it shows from the next frame.</summary>
-        public static void SetMouseButton(int b, bool pressed) => next[b] = pressed;
-        internal static void Reset() { held = new bool[3]; down = new bool[3]; up = new bool[3]; next = new bool[3]; }
-        internal static void BeginFrame()
-        {
-            for (int i = 0; i < 3; i++) { down[i] = next[i] && !held[i]; up[i] = !next[i] && held[i]; held[i] = next[i]; }
-        }
+        public static bool GetMouseButtonDown(int b) => false;
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -41,7 +28,6 @@ namespace UnityEngine
         public static void Log(object message) => Engine.Output(message?.ToString() ?? "Null");
         public static void LogWarning(object message) => Engine.Output("Warning: " + message);
         public static void LogError(object message) => Engine.Output("Error: " + message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogException(Exception e) => Engine.LogException(e);
     }
 
@@ -92,17 +78,13 @@ namespace UnityEngine
         readonly string content;
         public TextAsset(string text) { content = text; }
         public string text => content;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(content);
     }
 
     public static class Resources
     {
-        /// <summary>A prefab the host registered under this path, else a data file of src/Resources
-        /// by its name, with or without its extension.</summary>
+        /// <summary>A data file of src/Resources by its name, with or without its extension.</summary>
         public static Object Load(string path)
         {
-            Object o = Engine.Resource(path);
-            if (o != null) return o;
             string f = Path.Combine(Engine.ResourcesPath, path);
             if (File.Exists(f)) return new TextAsset(File.ReadAllText(f)) { name = Path.GetFileName(path) };
             string dir = Path.GetDirectoryName(f);
@@ -125,7 +107,6 @@ namespace UnityEngine
             string f = Path.Combine(folder, name);
             return File.Exists(f) ? new TextAsset(File.ReadAllText(f)) { name = name } : null;
         }
-        public T LoadAsset<T>(string name) where T : Object => LoadAsset(name) as T;
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 

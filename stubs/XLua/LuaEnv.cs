@@ -33,31 +33,24 @@ local SENT, cs = ...
 local error, rawequal, rawset, select, setmetatable, type, tostring = error, rawequal, rawset, select, setmetatable, type, tostring
 local function chk(...) if rawequal((...), SENT) then error((select(2, ...)), 2) end return ... end
 local function wrap(f) return function(...) return chk(f(...)) end end
-local gc, tostr, eq, rget, rset, rcall, resolve = wrap(cs.gc), wrap(cs.tostr), wrap(cs.eq), wrap(cs.rget), wrap(cs.rset), wrap(cs.rcall), wrap(cs.resolve)
+local gc, tostr, eq, resolve = wrap(cs.gc), wrap(cs.tostr), wrap(cs.eq), wrap(cs.resolve)
 local h = { wrap = wrap, cache = setmetatable({}, { __mode = 'v' }) }
 function h.errh(e) return debug.traceback(tostring(e), 2) end
 function h.get(t, k) return t[k] end
 function h.set(t, k, v) t[k] = v end
 function h.setmt(t, m) setmetatable(t, m) end
+local function nowrite(k) error('no writable member ' .. tostring(k), 3) end
 function h.mkmeta(meta, M, G, S)
   meta.__index = function(o, k)
     local v = M[k]; if v ~= nil then return v end
     v = G[k]; if v then return v(o) end
-    local isM; v, isM = rget(o, k)
-    if isM then v = function(...) return rcall(false, k, ...) end; M[k] = v end
-    return v
   end
-  meta.__newindex = function(o, k, v) local s = S[k]; if s then return s(o, v) end; rset(o, k, v) end
+  meta.__newindex = function(o, k, v) local s = S[k]; if s then return s(o, v) end; nowrite(k) end
   meta.__gc, meta.__tostring, meta.__eq = gc, tostr, eq
 end
-function h.mkcls(cls, cm, G, S, tid)
-  cm.__index = function(t, k)
-    local g = G[k]; if g then return g() end
-    local v, isM = rget(tid, k)
-    if isM then v = function(...) return rcall(tid, k, ...) end; rawset(t, k, v) end
-    return v
-  end
-  cm.__newindex = function(t, k, v) local s = S[k]; if s then return s(v) end; rset(tid, k, v) end
+function h.mkcls(cls, cm, G, S)
+  cm.__index = function(t, k) local g = G[k]; if g then return g() end end
+  cm.__newindex = function(t, k, v) local s = S[k]; if s then return s(v) end; nowrite(k) end
   setmetatable(cls, cm)
 end
 local function ns(path)

@@ -1,11 +1,10 @@
 // Stand-in for xLua (ObjectTranslator, ObjectTranslatorPool), written only from how the project's code calls it; backed by KeraLua 1.4.11.
 // C# objects live in Lua as full userdata keyed by their address in `live`; freed from the userdata's __gc.
-// Types get their members from a generated XLua.CSObjectWrap.<FullNameWithoutDots>Wrap if one exists, else from reflection.
+// Types get their members from their generated XLua.CSObjectWrap.<FullNameWithoutDots>Wrap; other objects only pass through Lua.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Reflection;
 using KeraLua;
 using LuaAPI = XLua.LuaDLL.Lua;
@@ -37,8 +36,6 @@ namespace XLua
         readonly Dictionary<IntPtr, object> live = new Dictionary<IntPtr, object>();
         readonly Dictionary<object, IntPtr> reverse = new Dictionary<object, IntPtr>(ReferenceEqualityComparer.Instance);
         internal readonly Dictionary<Type, int> metas = new Dictionary<Type, int>(), classes = new Dictionary<Type, int>();
-        readonly List<Type> types = new List<Type>();
-        const BindingFlags Inst = BindingFlags.Public | BindingFlags.Instance, Stat = BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy;
 
         internal ObjectTranslator(LuaEnv env) { this.env = env; }
 
@@ -182,58 +179,30 @@ namespace XLua
             return null;
         }
 
-        internal int TypeId(Type t) { int i = types.IndexOf(t); if (i < 0) { types.Add(t); i = types.Count - 1; } return i; }
+        static MethodInfo Wrap(Type t) => FindType("XLua.CSObjectWrap." + Clean(t) + "Wrap")?.GetMethod("__Register", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(IntPtr) }, null);
 
         int Meta(IntPtr L, Type t) { Register(L, t); return metas[t]; }
 
         internal void PushClass(IntPtr L, Type t) { Register(L, t); LuaAPI.lua_getref(L, classes[t]); }
 
-        // First use of a type: run its generated __Register, or build reflection-only tables through the same Utils calls.
+        // First use of a type: run its generated __Register; a type with no wrap only gets a bare object metatable.
         void Register(IntPtr L, Type t)
         {
-            if (classes.ContainsKey(t) && metas.ContainsKey(t)) return;
+            if (metas.ContainsKey(t)) return;
             int top = LuaAPI.lua_gettop(L);
             try
             {
-                var reg = FindType("XLua.CSObjectWrap." + Clean(t) + "Wrap")?.GetMethod("__Register", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(IntPtr) }, null);
+                var reg = Wrap(t);
                 if (reg != null) reg.Invoke(null, new object[] { L });
                 if (!metas.ContainsKey(t))
                 {
                     Utils.BeginObjectRegister(t, L, this, 0, 0, 0, 0);
                     Utils.EndObjectRegister(t, L, this, null, null, null, null, null);
                 }
-                if (!classes.ContainsKey(t))
-                {
-                    Utils.BeginClassRegister(t, L, L2 => Guard(L2, (tr, l) => t.IsValueType && l.GetTop() == 1 ? Pushed(tr, L2, Activator.CreateInstance(t)) : tr.CallBest(L2, t.GetConstructors(), null, 2, t.Name + " constructor")), 0, 0, 0);
-                    Utils.EndClassRegister(t, L, this);
-                }
             }
             catch (TargetInvocationException e) when (e.InnerException != null) { LuaAPI.lua_settop(L, top); throw e.InnerException; }
             catch { LuaAPI.lua_settop(L, top); throw; }
         }
-
-        // Picks the first overload whose parameter count and types fit the Lua arguments from `first` on.
-        int CallBest(IntPtr L, IEnumerable<MethodBase> cands, object self, int first, string what)
-        {
-            int n = Math.Max(0, LuaAPI.lua_gettop(L) - first + 1);
-            foreach (var m in cands)
-            {
-                var ps = m.GetParameters();
-                if (ps.Length != n || m.ContainsGenericParameters) continue;
-                bool ok = true;
-                for (int i = 0; i < n && ok; i++) ok = Fits(L, first + i, ps[i].ParameterType);
-                if (!ok) continue;
-                var a = new object[n];
-                for (int i = 0; i < n; i++) a[i] = GetObject(L, first + i, ps[i].ParameterType);
-                object r = m is ConstructorInfo c ? c.Invoke(a) : m.Invoke(self, a);
-                if (m is MethodInfo mi && mi.ReturnType == typeof(void)) return 0;
-                PushAny(L, r);
-                return 1;
-            }
-            return LuaAPI.luaL_error(L, "invalid arguments to " + what);
-        }
-
-        static int Pushed(ObjectTranslator tr, IntPtr L, object o) { tr.PushAny(L, o); return 1; }
 
         internal static int Fail(IntPtr L, Exception e)
         {
@@ -247,10 +216,7 @@ namespace XLua
             ["gc"] = L => Guard(L, (tr, l) => { var u = l.ToUserData(1); if (tr.live.Remove(u, out var o) && tr.reverse.TryGetValue(o, out var p) && p == u) tr.reverse.Remove(o); return 0; }),
             ["tostr"] = L => Guard(L, (tr, l) => { LuaAPI.Str(l, tr.FastGetCSObj(L, 1)?.ToString() ?? "null"); return 1; }),
             ["eq"] = L => Guard(L, (tr, l) => { l.PushBoolean(Equals(tr.FastGetCSObj(L, 1), tr.FastGetCSObj(L, 2))); return 1; }),
-            ["resolve"] = L => Guard(L, (tr, l) => { var t = FindType(LuaAPI.lua_tostring(L, 1)); if (t == null) l.PushNil(); else tr.PushClass(L, t); return 1; }),
-            ["rget"] = L => Guard(L, (tr, l) => tr.RGet(L, l)),
-            ["rset"] = L => Guard(L, (tr, l) => tr.RSet(L, l)),
-            ["rcall"] = L => Guard(L, (tr, l) => tr.RCall(L, l)),
+            ["resolve"] = L => Guard(L, (tr, l) => { var t = FindType(LuaAPI.lua_tostring(L, 1)); if (t == null || Wrap(t) == null) l.PushNil(); else tr.PushClass(L, t); return 1; }),
             ["search"] = LuaEnv.Search,
         };
 
@@ -258,53 +224,6 @@ namespace XLua
         {
             try { return f(ObjectTranslatorPool.Instance.Find(L), LuaAPI.S(L)); }
             catch (Exception e) { return Fail(L, e); }
-        }
-
-        // target at 1: userdata (instance) or type id (static)
-        Type Target(KeraLua.Lua l, IntPtr L, out object o)
-        {
-            o = null;
-            if (l.Type(1) == LuaType.Number) return types[(int)l.ToInteger(1)];
-            o = FastGetCSObj(L, 1) ?? throw new InvalidOperationException("not a C# object");
-            return o.GetType();
-        }
-
-        int RGet(IntPtr L, KeraLua.Lua l)
-        {
-            var t = Target(l, L, out object o);
-            string k = LuaAPI.lua_tostring(L, 2);
-            var fl = o == null ? Stat : Inst;
-            if (k == null) { l.PushNil(); return 1; }
-            var f = t.GetField(k, fl);
-            if (f != null) { PushAny(L, f.GetValue(o)); return 1; }
-            var p = t.GetProperties(fl).FirstOrDefault(x => x.Name == k && x.GetIndexParameters().Length == 0 && x.CanRead);
-            if (p != null) { PushAny(L, p.GetValue(o)); return 1; }
-            if (t.GetMethods(fl).Any(m => m.Name == k)) { l.PushNil(); l.PushBoolean(true); return 2; }
-            var nt = o == null ? t.GetNestedType(k) : null;
-            if (nt != null) PushClass(L, nt); else l.PushNil();
-            return 1;
-        }
-
-        int RSet(IntPtr L, KeraLua.Lua l)
-        {
-            var t = Target(l, L, out object o);
-            string k = LuaAPI.lua_tostring(L, 2);
-            var fl = o == null ? Stat : Inst;
-            var f = k == null ? null : t.GetField(k, fl);
-            if (f != null) { f.SetValue(o, GetObject(L, 3, f.FieldType)); return 0; }
-            var p = k == null ? null : t.GetProperties(fl).FirstOrDefault(x => x.Name == k && x.GetIndexParameters().Length == 0 && x.CanWrite);
-            if (p != null) { p.SetValue(o, GetObject(L, 3, p.PropertyType)); return 0; }
-            return LuaAPI.luaL_error(L, "no writable member '" + k + "' in " + t);
-        }
-
-        // rcall(typeId | false, name, args...): static args from 3; instance self at 3, args from 4
-        int RCall(IntPtr L, KeraLua.Lua l)
-        {
-            string k = LuaAPI.lua_tostring(L, 2);
-            if (l.Type(1) == LuaType.Number) { var st = types[(int)l.ToInteger(1)]; return CallBest(L, st.GetMethods(Stat).Where(m => m.Name == k), null, 3, st.Name + "." + k); }
-            var o = FastGetCSObj(L, 3);
-            if (o == null) return LuaAPI.luaL_error(L, "call " + k + " with ':' on a C# object");
-            return CallBest(L, o.GetType().GetMethods(Inst).Where(m => m.Name == k), o, 4, o.GetType().Name + "." + k);
         }
     }
 }

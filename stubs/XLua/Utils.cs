@@ -43,8 +43,7 @@ namespace XLua
             var l = LuaAPI.S(L);
             l.PushCopy(-4);
             int cls = l.Ref(LuaRegistry.Index);
-            l.PushInteger(translator.TypeId(type));
-            CallHelper(l, translator, translator.env.rMkCls, 5);
+            CallHelper(l, translator, translator.env.rMkCls, 4);
             translator.classes[type] = cls;
         }
 
