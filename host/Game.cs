@@ -78,9 +78,7 @@ public class Game
         handler = handler.Substring(dot + 1);
         foreach (MonoBehaviour b in Scripts().Where(s => target == null || s.name == target).OrderBy(s => Engine.IsKept(s.gameObject)))
         {
-            MethodInfo m = null;
-            for (Type t = b.GetType(); t != null && m == null; t = t.BaseType)
-                m = t.GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+            MethodInfo m = Engine.FindMethod(b.GetType(), handler, 0);
             if (m == null) continue;
             output.WriteLine("> " + b.GetType().Name + "." + handler);
             try { m.Invoke(b, null); }

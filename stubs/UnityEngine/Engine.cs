@@ -198,7 +198,8 @@ namespace UnityEngine
         }
 
         // ---- reflection calls ----
-        internal static MethodInfo FindMethod(Type t, string name, int args)
+        /// <summary>The script's instance method of that name and argument count, of any access, its own or inherited.</summary>
+        public static MethodInfo FindMethod(Type t, string name, int args)
         {
             var key = (t, name, args);
             if (methodCache.TryGetValue(key, out MethodInfo m)) return m;

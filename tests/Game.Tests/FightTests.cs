@@ -11,10 +11,6 @@ using Xunit;
 
 public class FightTests
 {
-    /// <summary>Each screen dump of the output.</summary>
-    static string[] Screens(string output) =>
-        Regex.Split(output, "(?=scene: )").Where(s => s.StartsWith("scene: ")).ToArray();
-
     static Vector2 PlayerPosition(string screen)
     {
         Match m = Regex.Match(screen, @"player: .* at \((-?[\d.]+), (-?[\d.]+)\)");
@@ -28,7 +24,7 @@ public class FightTests
         string output = HostRun.Run(HostRun.NewDataFolder(), "wait 1.5", "tap jumpClassicMode", "wait 2", "screen",
             "stick 1 0", "tap speedButtonPress", "wait 1", "screen", "tap speedButtonRelease",
             "wait 30", "screen", "tap jumpBackMain", "wait 1", "screen");
-        string[] s = Screens(output);
+        string[] s = HostRun.Screens(output);
         Assert.Equal(4, s.Length);
 
         Assert.StartsWith("scene: fight", s[0]);
@@ -60,7 +56,7 @@ public class FightTests
     {
         string output = HostRun.Run(HostRun.NewDataFolder(), "wait 1.5", "tap jumpLimitMode", "wait 2.5", "screen",
             "wait 40", "screen", "tap RestartButton", "wait 2", "screen");
-        string[] s = Screens(output);
+        string[] s = HostRun.Screens(output);
         Assert.Equal(3, s.Length);
         Assert.StartsWith("scene: fight", s[0]);
         Assert.Equal("04:58", HostRun.Label(s[0], "timeLabel"));
@@ -72,28 +68,9 @@ public class FightTests
 
     // ---- in-process: the rules the rounds rest on ----
 
-    /// <summary>A fresh game (as a new process would start) taken from its menu into a fight.</summary>
-    static Game Fight(string modeButton, string data = null)
-    {
-        Engine.Reset();
-        Engine.DataPath = data ?? HostRun.NewDataFolder();
-        GameSaveData.bUseItemFlag = GameSaveData.bSpeedUpFlag = 0;
-        KBEngine.Event.clear();
-        KBEngine.Login.isClone = false;
-        CheckAppUpdate.iCheckUpdateState = 0;
-        var game = new Game(new StringWriter());
-        game.Start();
-        game.Execute("wait 1.5");
-        game.Execute("tap " + modeButton);
-        game.Execute("wait 1.5");
-        Assert.Equal("fight", Engine.SceneName);
-        return game;
-    }
-
     static Transform Head(GameObject headAll) => headAll.transform.Find("head");
     static BodyManager Body(GameObject headAll) => Head(headAll).GetComponent<BodyManager>();
     static List<GameObject> Enemies() => FightManager._instance.allSortSnakeList.Where(g => g != FightManager.playerHeadAll).ToList();
-    static string Label(Game game, string name) => HostRun.Label(game.Screen(), name);
 
     /// <summary>Puts an enemy's head on a segment of the player's body for the next fixed step.</summary>
     static GameObject RunEnemyIntoPlayer(Game game, int enemy)
@@ -108,7 +85,7 @@ public class FightTests
     [Fact]
     public void EatingFoodGrowsByOneAndADeadSnakesBodyByThree()
     {
-        Game game = Fight("jumpClassicMode");
+        Game game = Fresh.Fight("jumpClassicMode");
         GameObject player = FightManager.playerHeadAll;
         int length = Body(player).bodyLen;
         GameObject food = GameObject.FindGameObjectsWithTag("food").First(f => Vector2.Distance(f.transform.position, player.transform.position) > 2f);
@@ -128,20 +105,20 @@ public class FightTests
         game.Execute("wait 0.06");
         Assert.Equal(length + 4, Body(player).bodyLen);
         Assert.True(segments[0] == null, "an eaten dead segment is gone");
-        Assert.Equal((length + 4).ToString(), Label(game, "lengthLabel"));
+        Assert.Equal((length + 4).ToString(), Fresh.Label(game, "lengthLabel"));
     }
 
     [Fact]
     public void ASnakeRunningIntoAnotherSnakesBodyDies()
     {
-        Game game = Fight("jumpClassicMode");
+        Game game = Fresh.Fight("jumpClassicMode");
         string name = FightManager.playerHeadAll.transform.Find("name").GetComponent<HeadName>().cName;
         GameObject enemy = RunEnemyIntoPlayer(game, 0);
         Assert.True(enemy == null);
         Assert.DoesNotContain(enemy, FightManager._instance.allSortSnakeList);
-        Assert.Equal("1", Label(game, "killLabel"));
-        Assert.Equal("FIRST BLOOD", Label(game, "msgLabel"));
-        Assert.Equal(name, Label(game, "winNameLabel"));
+        Assert.Equal("1", Fresh.Label(game, "killLabel"));
+        Assert.Equal("FIRST BLOOD", Fresh.Label(game, "msgLabel"));
+        Assert.Equal(name, Fresh.Label(game, "winNameLabel"));
 
         // The player into an AI snake's body, once the spawn shield is over.
         head player = Head(FightManager.playerHeadAll).GetComponent<head>();
@@ -152,16 +129,16 @@ public class FightTests
         Assert.True(player.iGameOver);
         game.Execute("wait 1.1");
         Assert.Equal("gameOver", Engine.SceneName);
-        Assert.Equal("1", Label(game, "killLabel"));
+        Assert.Equal("1", Fresh.Label(game, "killLabel"));
     }
 
     [Fact]
     public void KillsInARowWithinAMinuteAreAnnouncedAsStreaks()
     {
-        Game game = Fight("jumpClassicMode");
+        Game game = Fresh.Fight("jumpClassicMode");
         head player = Head(FightManager.playerHeadAll).GetComponent<head>();
         RunEnemyIntoPlayer(game, 0);
-        Assert.Equal("FIRST BLOOD", Label(game, "msgLabel"));
+        Assert.Equal("FIRST BLOOD", Fresh.Label(game, "msgLabel"));
 
         // Another snake's kill while an announcement is up gets the plain "A  Kill  B" line.
         GameObject killer = Enemies()[0], victim = Enemies()[1];
@@ -169,27 +146,27 @@ public class FightTests
         victim.transform.position = Body(killer).bodyList.Last().transform.position;
         game.Execute("wait 0.06");
         Assert.Contains(names, game.Screen());
-        Assert.Equal("FIRST BLOOD", Label(game, "msgLabel"));
+        Assert.Equal("FIRST BLOOD", Fresh.Label(game, "msgLabel"));
 
         RunEnemyIntoPlayer(game, 0);
-        Assert.Equal("DOUBLE KILL", Label(game, "msgLabel"));
+        Assert.Equal("DOUBLE KILL", Fresh.Label(game, "msgLabel"));
         RunEnemyIntoPlayer(game, 0);
-        Assert.Contains(Label(game, "msgLabel"), new[] { "TRIPLE KILL", "KILLING SPREE" }); // streak or total first, at random
+        Assert.Contains(Fresh.Label(game, "msgLabel"), new[] { "TRIPLE KILL", "KILLING SPREE" }); // streak or total first, at random
         Assert.Equal(3, player.iContinueKill);
 
         // More than a minute after the last kill the streak starts again; the total still counts.
         player.iLastKillTime -= 61f;
         RunEnemyIntoPlayer(game, 0);
         Assert.Equal(1, player.iContinueKill);
-        Assert.Equal("4", Label(game, "killLabel"));
-        Assert.Equal("DOMINATING", Label(game, "msgLabel"));
+        Assert.Equal("4", Fresh.Label(game, "killLabel"));
+        Assert.Equal("DOMINATING", Fresh.Label(game, "msgLabel"));
     }
 
     [Fact]
     public void TheLimitClockEndsTheRoundAndLostEnemiesAreReplaced()
     {
-        Game game = Fight("jumpLimitMode");
-        Assert.Equal("04:59", Label(game, "timeLabel"));
+        Game game = Fresh.Fight("jumpLimitMode");
+        Assert.Equal("04:59", Fresh.Label(game, "timeLabel"));
         Head(Enemies()[0]).GetComponent<head>().pveDie();
         game.Execute("wait 0.02");
         Assert.Equal(GameConfig.limitEnemyNum, FightManager._instance.allSortSnakeList.Count);
@@ -200,7 +177,7 @@ public class FightTests
         typeof(FightManager).GetField("countTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             .SetValue(FightManager._instance, 2f);
         game.Execute("wait 2");
-        Assert.Equal("00:00", Label(game, "timeLabel"));
+        Assert.Equal("00:00", Fresh.Label(game, "timeLabel"));
         Assert.False(Head(FightManager.playerHeadAll).GetComponent<head>().iGameOver);
         game.Execute("wait 1");
         Assert.Equal("gameOver", Engine.SceneName);
@@ -209,33 +186,33 @@ public class FightTests
     [Fact]
     public void GoldComesFromKillsAndLengthAndReachesTheServer()
     {
-        Game game = Fight("jumpClassicMode");
-        Assert.Equal("0", Label(game, "collectGoldNumLabel"));
+        Game game = Fresh.Fight("jumpClassicMode");
+        Assert.Equal("0", Fresh.Label(game, "collectGoldNumLabel"));
         FightManager.bPlayerStopMoveFlag = true;
         FightManager.kill = 1;
         game.Execute("wait 0.02");
-        Assert.Equal("1", Label(game, "collectGoldNumLabel")); // a kill counts however short the snake
+        Assert.Equal("1", Fresh.Label(game, "collectGoldNumLabel")); // a kill counts however short the snake
         Body(FightManager.playerHeadAll).bodyLen = 200;
         FightManager.kill = 2;
         game.Execute("wait 0.02");
         // 2 kills + (int)(log2(200 / 50) + 1.1) = 2 + 3
-        Assert.Equal("5", Label(game, "collectGoldNumLabel"));
+        Assert.Equal("5", Fresh.Label(game, "collectGoldNumLabel"));
         Assert.Contains("Gold  +1", game.Screen());
 
         Head(FightManager.playerHeadAll).GetComponent<head>().game_over();
         game.Execute("wait 1.1");
         Assert.Equal("gameOver", Engine.SceneName);
-        Assert.Equal("+5", Label(game, "commMoneyNumLabel"));
-        Assert.Equal(FightManager.playerLength.ToString(), Label(game, "lengthLabel"));
+        Assert.Equal("+5", Fresh.Label(game, "commMoneyNumLabel"));
+        Assert.Equal(FightManager.playerLength.ToString(), Fresh.Label(game, "lengthLabel"));
         game.Execute("tap jumpBackMain");
         game.Execute("wait 0.5");
-        Assert.Equal("5", Label(game, "GoldNumLabel"));
+        Assert.Equal("5", Fresh.Label(game, "GoldNumLabel"));
     }
 
     [Fact]
     public void SprintingDropsFoodFromTheTailAsItShrinks()
     {
-        Game game = Fight("jumpClassicMode");
+        Game game = Fresh.Fight("jumpClassicMode");
         EnemySpawn._instance.CancelInvoke();
         foreach (GameObject e in Enemies()) Head(e).GetComponent<head>().pveDie();
         GameObject player = FightManager.playerHeadAll;
@@ -257,7 +234,7 @@ public class FightTests
     public void TheItemHintShowsUntilFourPressesThenTheSpeedUpHintUntilOne()
     {
         string data = HostRun.NewDataFolder();
-        Game game = Fight("jumpClassicMode", data);
+        Game game = Fresh.Fight("jumpClassicMode", data);
         for (int i = 0; i < 3; i++) game.Execute("tap clickUseItemBtn");
         Assert.Contains("hint shown: UseItemShouShi", game.Screen());
         Assert.DoesNotContain("hint shown: SpeedUpShouShi", game.Screen());
@@ -267,7 +244,7 @@ public class FightTests
         game.Execute("tap clickSpeedUpBtn");
         Assert.DoesNotContain("hint shown", game.Screen());
 
-        game = Fight("jumpClassicMode", data); // the presses were saved
+        game = Fresh.Fight("jumpClassicMode", data); // the presses were saved
         Assert.DoesNotContain("hint shown", game.Screen());
     }
 }

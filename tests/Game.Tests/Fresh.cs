@@ -25,4 +25,20 @@ public static class Fresh
         game.Start();
         return game;
     }
+
+    /// <summary>A fresh game taken from its menu into a fight by the mode's button (tutorial hints
+    /// not yet seen).</summary>
+    public static Game Fight(string modeButton, string dataFolder = null)
+    {
+        GameSaveData.bUseItemFlag = GameSaveData.bSpeedUpFlag = 0;
+        Game game = Start(dataFolder ?? HostRun.NewDataFolder());
+        game.Execute("wait 1.5");
+        game.Execute("tap " + modeButton);
+        game.Execute("wait 1.5");
+        Xunit.Assert.Equal("fight", Engine.SceneName);
+        return game;
+    }
+
+    /// <summary>A label's text on the game's screen now.</summary>
+    public static string Label(Game game, string name) => HostRun.Label(game.Screen(), name);
 }

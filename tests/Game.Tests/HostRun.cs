@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -34,6 +35,10 @@ public static class HostRun
         Assert.True(p.WaitForExit(120000), "the game did not end");
         return output + err.Result;
     }
+
+    /// <summary>Each screen dump of the output.</summary>
+    public static string[] Screens(string output) =>
+        System.Text.RegularExpressions.Regex.Split(output, "(?=scene: )").Where(s => s.StartsWith("scene: ")).ToArray();
 
     /// <summary>The text of a label in the last screen dump of the output.</summary>
     public static string Label(string output, string name)

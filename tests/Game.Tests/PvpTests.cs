@@ -22,7 +22,7 @@ public class PvpTests
         using JsonDocument server = JsonDocument.Parse(File.ReadAllText(Path.Combine(data, "kbengine_server.json")));
         JsonElement avatar = server.RootElement.GetProperty("avatars").EnumerateObject().Single().Value.GetProperty("props");
         string name = avatar.GetProperty("name").GetString();
-        string[] s = Regex.Split(output, "(?=scene: )").Where(x => x.StartsWith("scene: ")).ToArray();
+        string[] s = HostRun.Screens(output);
         Assert.Equal(2, s.Length);
 
         Assert.StartsWith("scene: fight", s[0]);
@@ -64,7 +64,6 @@ public class PvpTests
 
     static BodyManager Body(GameObject headAll) => headAll.transform.Find("head").GetComponent<BodyManager>();
     static string Name(GameObject headAll) => headAll.transform.Find("name").GetComponent<HeadName>().cName;
-    static string Label(Game game, string name) => HostRun.Label(game.Screen(), name);
 
     [Fact]
     public void BeforeLoginTheModeSaysConnectingAndTheMenuStays()
@@ -93,7 +92,7 @@ public class PvpTests
         game.Execute("wait 0.1");
         Assert.Equal(37, Login.playerAatar.getDefinedProperty("bodyLen"));
         Assert.Equal(6, Body(player).bodyList.Count - 1);
-        Assert.Equal("37", Label(game, "lengthLabel"));
+        Assert.Equal("37", Fresh.Label(game, "lengthLabel"));
     }
 
     [Fact]
@@ -134,9 +133,9 @@ public class PvpTests
         app.callMethod(Login.playerAatar.id, "killSoundInfo", new object[] { 1, 1, me, "Rival Two" });
         app.updateProperty(Login.playerAatar.id, "kill", 1);
         game.Execute("wait 0.02");
-        Assert.Equal("FIRST BLOOD", Label(game, "msgLabel"));
-        Assert.Equal(me, Label(game, "winNameLabel"));
-        Assert.Equal("1", Label(game, "killLabel"));
+        Assert.Equal("FIRST BLOOD", Fresh.Label(game, "msgLabel"));
+        Assert.Equal(me, Fresh.Label(game, "winNameLabel"));
+        Assert.Equal("1", Fresh.Label(game, "killLabel"));
 
         // It leaves the room: its snake dies into food.
         app.destroyEntity(900);
@@ -166,9 +165,9 @@ public class PvpTests
         Assert.Equal("gameOver", Engine.SceneName);
         string log = Fresh.Output.ToString();
         Assert.Contains(" leaves the free-for-all room at ", log);
-        Assert.Equal("2", Label(game, "killLabel"));
+        Assert.Equal("2", Fresh.Label(game, "killLabel"));
         string length = FightManager.playerLength.ToString();
-        Assert.Equal(length, Label(game, "maxLengthLabel"));
+        Assert.Equal(length, Fresh.Label(game, "maxLengthLabel"));
         using JsonDocument server = JsonDocument.Parse(File.ReadAllText(KBEngine.Server.DataFile));
         JsonElement avatar = server.RootElement.GetProperty("avatars").EnumerateObject().Single().Value.GetProperty("props");
         Assert.Equal(2, avatar.GetProperty("maxPvpFreeKill").GetInt32());

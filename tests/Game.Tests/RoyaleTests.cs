@@ -11,15 +11,12 @@ using Xunit;
 
 public class RoyaleTests
 {
-    static string[] Screens(string output) =>
-        Regex.Split(output, "(?=scene: )").Where(s => s.StartsWith("scene: ")).ToArray();
-
     [Fact]
     public void RoyaleRoundPlacesTerrainReleasesItemsAndUsesTheBag()
     {
         string output = HostRun.Run(HostRun.NewDataFolder(), "wait 1.5", "tap jumpPveRoyaleMode", "wait 2", "screen",
             "tap useItemBtnPress", "tap useItemBtnRelease", "screen", "stick -0.3 -1", "wait 14", "screen", "stick 0.22 -1", "wait 1", "screen");
-        string[] s = Screens(output);
+        string[] s = HostRun.Screens(output);
         Assert.Equal(4, s.Length);
 
         Assert.StartsWith("scene: fight", s[0]);
@@ -49,21 +46,9 @@ public class RoyaleTests
 
     static Game Royale()
     {
-        Engine.Reset();
-        Engine.DataPath = HostRun.NewDataFolder();
-        GameSaveData.bUseItemFlag = GameSaveData.bSpeedUpFlag = 0;
-        KBEngine.Event.clear();
-        KBEngine.Login.isClone = false;
-        CheckAppUpdate.iCheckUpdateState = 0;
         GameConfig.bTestAIPlayer = false;
         GameSaveData.maxPveRoyaleChicken = 0;
-        var game = new Game(new StringWriter());
-        game.Start();
-        game.Execute("wait 1.5");
-        game.Execute("tap jumpPveRoyaleMode");
-        game.Execute("wait 1.5");
-        Assert.Equal("fight", Engine.SceneName);
-        return game;
+        return Fresh.Fight("jumpPveRoyaleMode");
     }
 
     static GameObject Player => FightManager.playerHeadAll;
@@ -71,7 +56,6 @@ public class RoyaleTests
     static Bag PlayerBag => Head(Player).GetComponent<Bag>();
     static List<GameObject> Enemies() => FightManager._instance.allSortSnakeList.Where(g => g != Player).ToList();
     static string Name(GameObject headAll) => headAll.transform.Find("name").GetComponent<HeadName>().cName;
-    static string Label(Game game, string name) => HostRun.Label(game.Screen(), name);
     static GameObject Item(GameObject prefab) => Object.Instantiate(prefab, new Vector3(100f, 100f, 0f), Quaternion.identity);
     static void SetPrivate(object o, string field, object v) => o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, v);
 
@@ -118,7 +102,7 @@ public class RoyaleTests
         Assert.Equal(3, PlayerBag.getItemCnt());
         Assert.Same(bat, PlayerBag.arrItem.Last());
         Assert.False(bat.activeSelf);
-        Assert.Equal("3", Label(game, "royaleItemNumLabel"));
+        Assert.Equal("3", Fresh.Label(game, "royaleItemNumLabel"));
         Assert.Contains("item bar: fireCircle bombCircle bianfuCircle, ", game.Screen());
 
         // Twenty at most: the rest stay where they are.
@@ -184,7 +168,7 @@ public class RoyaleTests
         game.Execute("wait 0.1");
         Assert.True(bomb == null);
         Assert.NotNull(GameObject.Find("bigExplodePS(Clone)"));
-        Assert.Equal(Name(Player), Label(game, "winNameForRoyaleLabel"));
+        Assert.Equal(Name(Player), Fresh.Label(game, "winNameForRoyaleLabel"));
         Assert.Equal("bombCircle", FightManager._instance.itemRoyaleSprite.spriteName);
     }
 
@@ -204,7 +188,7 @@ public class RoyaleTests
         Place(victim, (Vector2)fire.transform.position + up * 0.5f, new Vector2(-up.y, up.x));
         game.Execute("wait 0.1");
         Assert.True(victim == null);
-        Assert.Equal(name, Label(game, "loseNameForRoyaleLabel"));
+        Assert.Equal(name, Fresh.Label(game, "loseNameForRoyaleLabel"));
         Assert.Equal("fireCircle", FightManager._instance.itemRoyaleSprite.spriteName);
         game.Execute("wait 0.2");
         Assert.True(fire == null);
@@ -337,8 +321,8 @@ public class RoyaleTests
         int alive = FightManager._instance.allSortSnakeList.Count;
         game.Execute("wait 1.1");
         Assert.Equal("gameOver", Engine.SceneName);
-        Assert.Equal(alive.ToString(), Label(game, "royaleRankNumLabel"));
-        Assert.Equal("don’t give up, keep on going.", Label(game, "royaleTipsLabel"));
+        Assert.Equal(alive.ToString(), Fresh.Label(game, "royaleRankNumLabel"));
+        Assert.Equal("don’t give up, keep on going.", Fresh.Label(game, "royaleTipsLabel"));
     }
 
     [Fact]
@@ -349,7 +333,7 @@ public class RoyaleTests
         foreach (GameObject e in Enemies().Take(10)) Head(e).GetComponent<head>().pveDie();
         Head(Player).GetComponent<head>().game_over();
         game.Execute("wait 1.1");
-        Assert.Equal("30", Label(game, "royaleRankNumLabel"));
+        Assert.Equal("30", Fresh.Label(game, "royaleRankNumLabel"));
 
         game.Execute("tap RestartButton");
         game.Execute("wait 1.5");
@@ -360,12 +344,12 @@ public class RoyaleTests
         SetPrivate(RoyaleSpawn._instance, "fStartTime", Time.time - 16f);
         game.Execute("wait 0.1");
         Assert.True(Head(Player).GetComponent<head>().iGameOver);
-        Assert.Equal("WINNER WINNER, CHICKEN DINNER!", Label(game, "winRoyaleLabel"));
+        Assert.Equal("WINNER WINNER, CHICKEN DINNER!", Fresh.Label(game, "winRoyaleLabel"));
         game.Execute("wait 1.1");
         Assert.Equal("gameOver", Engine.SceneName);
-        Assert.Equal("1", Label(game, "royaleRankNumLabel"));
-        Assert.Equal("WINNER WINNER, CHICKEN DINNER!", Label(game, "royaleTipsLabel"));
-        Assert.Equal("+20", Label(game, "royaleMoneyNumLabel")); // (29 + 2 - 1) / 3, doubled
+        Assert.Equal("1", Fresh.Label(game, "royaleRankNumLabel"));
+        Assert.Equal("WINNER WINNER, CHICKEN DINNER!", Fresh.Label(game, "royaleTipsLabel"));
+        Assert.Equal("+20", Fresh.Label(game, "royaleMoneyNumLabel")); // (29 + 2 - 1) / 3, doubled
         game.Execute("wait 0.1");
         Assert.Equal(1, GameSaveData.maxPveRoyaleChicken); // the server counts the win
     }
