@@ -50,7 +50,7 @@ namespace KBEngine
         internal class AccountRec { public string password; public List<ulong> avatars = new List<ulong>(); }
         internal class AvatarRec { public ulong dbid; public bool rated; public Dictionary<string, object> props = new Dictionary<string, object>(); }
         internal class RankRow { public ulong dbid; public string name; public int value; }
-        class Ent { public int id; public string className; public string account; public AvatarRec av; public bool alive = true; public bool inRoom; public Vector3 position; }
+        class Ent { public int id; public string className; public string account; public AvatarRec av; public bool inRoom; public Vector3 position; }
 
         readonly KBEngineApp client;
         readonly Data data;
@@ -127,7 +127,7 @@ namespace KBEngine
                 case ("Account", false, "reqCreateAvatar"): createAvatar(e, (string)a[1]); break;
                 case ("Account", false, "selectAvatarGame"): selectAvatar(e, Convert.ToUInt64(a[0])); break;
 
-                case ("Avatar", true, "relive"): e.alive = true; break;
+                case ("Avatar", true, "relive"): break; // the snake comes back on its client; nothing on this server follows a death
                 case ("Avatar", true, "jump"): break; // onJump goes to the other clients that see this avatar; this stand-in serves one client
                 case ("Avatar", true, "updateUserName"): set(av, "name", (string)a[0]); callClient(e, "onUpdateUserName", a[0]); break;
                 case ("Avatar", true, "updatePlayerLen"): set(av, "bodyLen", Convert.ToInt32(a[0])); break;
@@ -142,8 +142,7 @@ namespace KBEngine
                     else Dbg.WARNING_MSG("Server: addGoldMoney(" + a[0] + ") refused");
                     break;
                 case ("Avatar", true, "onFinishRewardedVideo"):
-                    if ((string)a[0] == "jinbiType") addGold(av, 10); // "Add 10 gold"
-                    else if ((string)a[0] == "realiveType") e.alive = true;
+                    if ((string)a[0] == "jinbiType") addGold(av, 10); // "Add 10 gold"; "realiveType" is the client's relive
                     break;
                 case ("Avatar", true, "rateInGooglePlay"): // "I give this game 5 stars in Google Play Store, And get 1000 Gold.": once an avatar
                     if (!av.rated) { av.rated = true; addGold(av, 1000); }
@@ -165,7 +164,7 @@ namespace KBEngine
                 case ("Avatar", false, "reqEnemyName"):
                     callClient(e, "onReqEnemyName", data.avatars.Values.Where(x => x != av).Select(x => x.props["name"]).ToList());
                     break;
-                case ("Avatar", false, "playerGameOver"): e.alive = false; leaveRoom(e); break;
+                case ("Avatar", false, "playerGameOver"): leaveRoom(e); break;
                 case ("Avatar", false, "sendUserRecordToBase"): rank(av, (string)a[0], Convert.ToInt32(a[1]), (string)a[2]); break;
                 case ("Avatar", false, "wantEnterPvpFreeRoom"): enterRoom(e); break;
 
