@@ -38,8 +38,8 @@ namespace KBEngine
         }
 
         public static void fireAll(string eventname, params object[] args) { fireIn(eventname, args); fireOut(eventname, args); }
-        public static void processOutEvents() { if (!paused) firedOuts = process(outs, firedOuts); }
-        public static void processInEvents() { if (!paused) firedIns = process(ins, firedIns); }
+        public static void processOutEvents() { if (!paused) process(outs, ref firedOuts); }
+        public static void processInEvents() { if (!paused) process(ins, ref firedIns); }
         public static void clear() { outs.Clear(); ins.Clear(); clearFiredEvents(); }
         public static void clearFiredEvents() { firedOuts.Clear(); firedIns.Clear(); }
         public static void pause() => paused = true;
@@ -68,13 +68,14 @@ namespace KBEngine
         }
 
         // Events fired while handling go to the next round.
-        static List<Fired> process(Dictionary<string, List<Handler>> table, List<Fired> fired)
+        static void process(Dictionary<string, List<Handler>> table, ref List<Fired> fired)
         {
-            foreach (Fired f in fired)
+            List<Fired> now = fired;
+            fired = new List<Fired>();
+            foreach (Fired f in now)
                 if (table.TryGetValue(f.name, out var list))
                     foreach (Handler h in list.ToArray())
                         if (list.Contains(h)) invoke(h.obj, h.method, f.args);
-            return new List<Fired>();
         }
 
         internal static MethodInfo findMethod(Type t, string name) =>
