@@ -57,6 +57,7 @@ public class Bat : MonoBehaviour
         // target.
         if (Time.time >= fUsedTime + iRunTime)
         {
+            bUsed = false;
             removeLine();
             explode();
             return;
@@ -104,7 +105,12 @@ public class Bat : MonoBehaviour
     {
         var PS = Instantiate(littleExplodePS, transform.position, Quaternion.identity);
         PS.SetActive(true);
-        // Shortly after the explosion effect appears, the bat is destroyed.
+        // Shortly after the explosion effect appears, the bat is destroyed, and the line's
+        // material with it.
+        if (line != null)
+        {
+            Destroy(line.material);
+        }
         Destroy(gameObject, 0.1f);
     }
 

@@ -128,13 +128,12 @@ public class BodyManager : MonoBehaviour {
         bodyLen -= num;
         if (bodyLen < GameConfig.defaultBodyLen) {
             bodyLen = GameConfig.defaultBodyLen;
-        } else {
-            if(headAllObj == null){
-                Debug.Log ("sub error info");
-                return ;
-            }
-            this.transform.GetComponent<InputMgr> ().setPlayerLen (headAllObj,bodyLen);
         }
+        if(headAllObj == null){
+            Debug.Log ("sub error info");
+            return ;
+        }
+        this.transform.GetComponent<InputMgr> ().setPlayerLen (headAllObj,bodyLen);
     }
 
     /// <summary>
@@ -406,7 +405,7 @@ public class BodyManager : MonoBehaviour {
 			// Moves the segment by the fraction 1 - 1/d of the gap, where d is the gap in units of
 			// minBodyDistance. This leaves it exactly minBodyDistance behind. For example, d = 2
 			// moves it halfway.
-			bodyList[i].transform.position = Vector3.Slerp(bodyList[i].transform.position,bodyList[i-1].transform.position, 1.0f-1.0f/iBodyDistance);
+			bodyList[i].transform.position = Vector3.Lerp(bodyList[i].transform.position,bodyList[i-1].transform.position, 1.0f-1.0f/iBodyDistance);
 		}
 	}
 

@@ -41,6 +41,7 @@ public class Bomb : MonoBehaviour
         // destroy delay.
         if (Time.time >= fUsedTime + 1.0f)
         {
+            bExplode = true;
             checkExplodePlayer();
             explode();
         }

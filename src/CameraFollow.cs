@@ -104,7 +104,7 @@ public class CameraFollow: MonoBehaviour{
                 }
                 // Moves between the normal and max scale over time at the given rate, clamped at
                 // each end.
-                fRoyaleCameraScale += fChangeTime / (fRoyaleMaxScale - fRoyaleNormalScale) * Time.deltaTime;
+                fRoyaleCameraScale += (fRoyaleMaxScale - fRoyaleNormalScale) / fChangeTime * Time.deltaTime;
                 fRoyaleCameraScale = fRoyaleCameraScale > fRoyaleMaxScale ? fRoyaleMaxScale : fRoyaleCameraScale;
                 this.setRoyaleCameraScale(fRoyaleCameraScale);
             }
@@ -114,7 +114,7 @@ public class CameraFollow: MonoBehaviour{
                 {
                     return;
                 }
-                fRoyaleCameraScale -= fChangeTime / (fRoyaleMaxScale - fRoyaleNormalScale) * Time.deltaTime;
+                fRoyaleCameraScale -= (fRoyaleMaxScale - fRoyaleNormalScale) / fChangeTime * Time.deltaTime;
                 fRoyaleCameraScale = fRoyaleCameraScale < fRoyaleNormalScale ? fRoyaleNormalScale : fRoyaleCameraScale;
                 this.setRoyaleCameraScale(fRoyaleCameraScale);
             }

@@ -73,6 +73,7 @@ public class ColorMainGameManager : MonoBehaviour
         if (ColorMainGameManager.bVideoRewardSucc == true)
         {
             ColorMainGameManager.bVideoRewardSucc = false;
+            ColorMainGameManager.fVideoRewardTime = Time.time;
             doshowVideoOverReward();
         }
 
@@ -203,7 +204,7 @@ public class ColorMainGameManager : MonoBehaviour
                 Invoke("showWaitReward", 0.1f);
             }
         }
-        KBEngine.Event.fireIn("publicAvatarRPC", new object[] { "addGoldMoney", (ColorMainGameManager.iVideoRewardGoldBaseCnt).ToString(), "cell" });
+        KBEngine.Event.fireIn("publicAvatarRPC", new object[] { "addGoldMoney", addGold.ToString(), "cell" });
 
         NewbeeControl._instance.addPlayerScore(GameConfig.pveColorMode, SCORE);
     }
@@ -297,7 +298,7 @@ public class ColorMainGameManager : MonoBehaviour
 
     public bool checkCanRelive()
     {
-        if (AdmobDlg._instance.isVideoReady() == false)
+        if (AdmobDlg._instance == null || AdmobDlg._instance.isVideoReady() == false)
             return false;
         if (GameConfig.haveReliveChance(FightManager.mode, iUsedReliveChance) == false)
             return false;
@@ -316,7 +317,6 @@ public class ColorMainGameManager : MonoBehaviour
 
     public void showVideoOverReward()
     {
-        ColorMainGameManager.fVideoRewardTime = Time.time;
         ColorMainGameManager.bVideoRewardSucc = true;
     }
 

@@ -112,10 +112,12 @@ public class EnemyAI : MonoBehaviour {
 
     private void royaleAI(Collider other)
     {
-        // Rock hits bypass the throttle, so a wall always reverses the snake.
+        // Rock hits bypass the throttle, so a wall always reverses the snake, and hold that course
+        // for 1 s.
         if (other.gameObject.tag == "rock")
         {
             aiDir = -aiDir;
+            clock = 0;
             responseTime = 1f;
             set_enemy_ai_direction();
             return;
@@ -210,6 +212,7 @@ public class EnemyAI : MonoBehaviour {
             {
                 aiDir = -aiDir;
             }
+            clock = 0;
             responseTime = 1f;
             set_enemy_ai_direction();
             return;

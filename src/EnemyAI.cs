@@ -99,7 +99,7 @@ public partial class EnemyAI : MonoBehaviour
         {
             temposition.x = EnemySpawn._instance.enemyAIdefaultPosition.x - UnityEngine.Random.value * EnemySpawn._instance.RADIUS;
             temposition.z = EnemySpawn._instance.enemyAIdefaultPosition.z + Mathf.Sqrt(
-               Mathf.Pow(EnemySpawn._instance.RADIUS, 2) - Mathf.Pow(temposition.z - EnemySpawn._instance.enemyAIdefaultPosition.z, 2));
+               Mathf.Pow(EnemySpawn._instance.RADIUS, 2) - Mathf.Pow(temposition.x - EnemySpawn._instance.enemyAIdefaultPosition.x, 2));
         }
         // One coordinate is then snapped to exactly the centre plus or minus RADIUS, chosen from
         // four equally likely cases.
@@ -116,22 +116,21 @@ public partial class EnemyAI : MonoBehaviour
         try
         {
             if (temposition.x <= 0)
-                y = -Mathf.Sqrt(EnemySpawn._instance.RADIUS -
+                y = -Mathf.Sqrt(Mathf.Pow(EnemySpawn._instance.RADIUS, 2) -
                 Mathf.Pow((temposition.x - EnemySpawn._instance.enemyAIdefaultPosition.x), 2));
             else
-                y = Mathf.Sqrt(EnemySpawn._instance.RADIUS -
+                y = Mathf.Sqrt(Mathf.Pow(EnemySpawn._instance.RADIUS, 2) -
                 Mathf.Pow((temposition.z - EnemySpawn._instance.enemyAIdefaultPosition.z), 2));
         }
         catch (System.Exception ex)
         {
             y = 10f;
         }
-        temposition.z = EnemySpawn._instance.enemyAIdefaultPosition.x + y;
+        temposition.z = EnemySpawn._instance.enemyAIdefaultPosition.z + y;
         if (temposition.x <= 0)
             yield_test = (target_test.z - temposition.z) / (target_test.x - temposition.x);
         else
             yield_test = (target_test.x - temposition.x) / (target_test.z - temposition.z);
-        targetPosition = temposition;
         Debug.LogFormat("find a temposition:{0}, target:{1}, center:{2}, center_radius:{3}", temposition, target_test, EnemySpawn._instance.enemyAIdefaultPosition, EnemySpawn._instance.RADIUS);
         // Takes up to 100 random steps of at most 5 units along the slope yield_test. It stops as
         // soon as the point is RADIUS or more from the centre.
@@ -156,6 +155,7 @@ public partial class EnemyAI : MonoBehaviour
             }
            
         }
+        targetPosition = temposition;
 
     }
 

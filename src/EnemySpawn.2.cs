@@ -243,9 +243,8 @@ public class EnemySpawn : MonoBehaviour
 	public void generate_royale_init_enemy()
 	{
 		CancelInvoke ("delay_create_royale_enemy");
-		// The first wave takes the remainder of the total divided by the per-wave size, and nine
-		// timed waves of that size follow.
-		first_create_royale_enemy (GameConfig.pveRoyaleEnemyNum % ((GameConfig.pveRoyaleEnemyNum + 9) / 10));
+		// Nine timed waves of a tenth of the total follow; the first wave takes the rest.
+		first_create_royale_enemy (GameConfig.pveRoyaleEnemyNum - 9 * (GameConfig.pveRoyaleEnemyNum / 10));
 
 		Invoke ("delay_create_royale_enemy", 0.2f);
 		Invoke ("delay_create_royale_enemy", 0.3f);
@@ -271,9 +270,9 @@ public class EnemySpawn : MonoBehaviour
 
 	void delay_create_royale_enemy()
 	{
-		// Per-wave size is the total divided by ten, rounded up; a total of 25 gives 3 enemies per
-		// wave.
-		for (int i = 0; i < (GameConfig.pveRoyaleEnemyNum + 9) / 10; i++) {
+		// Per-wave size is the total divided by ten, rounded down; a total of 25 gives 2 enemies per
+		// wave after a first wave of 7.
+		for (int i = 0; i < GameConfig.pveRoyaleEnemyNum / 10; i++) {
 			add_a_enemy (true,true);
 		}
 	}

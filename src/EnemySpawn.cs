@@ -94,7 +94,7 @@ public partial class EnemySpawn : MonoBehaviour
         {
             // The remote detect setup runs only when this prefab is assigned. If the random skin
             // has no prefab, the default skin's name is used instead.
-            if (commonEnemyAIRemoteDetectPrefab != null)
+            if (remoteDetectItemPrefab != null)
             {
                 var randomEnemyPrefab = getUserPrefab(randomSkin);
                 if (randomEnemyPrefab != null)
@@ -117,7 +117,7 @@ public partial class EnemySpawn : MonoBehaviour
                     var attackCube = UnityEngine.Object.Instantiate(remoteDetectItemPrefab);
                     attackCube.transform.parent = male_transform.Find("root");
                     attackCube.transform.localPosition = new Vector3(0f, 120f, 50f);
-                    attackCube.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+                    attackCube.transform.localRotation = Quaternion.identity;
                     attackCube.GetComponent<BoxCollider>().center = new Vector3(0f, -10f, -1.5f);
                     attackCube.GetComponent<BoxCollider>().size = new Vector3(6f, 400000f, 50f);
                 }
@@ -138,6 +138,9 @@ public partial class EnemySpawn : MonoBehaviour
             }
             else
             {
+                // A random skin without a prefab falls back to the default skin, as above.
+                if (getUserPrefab(randomSkin) == null)
+                    randomSkin = defaultSkinPrefab.name;
                 var randomEnemyPrefab = getUserPrefab(randomSkin);
                 newenemy = UnityEngine.Object.Instantiate(randomEnemyPrefab);               
                 var enemyActor = newenemy.AddComponent<EnemyActor>();
@@ -151,6 +154,9 @@ public partial class EnemySpawn : MonoBehaviour
         }
         else
         {
+            // A random skin without a prefab falls back to the default skin.
+            if (getUserPrefab(randomSkin) == null)
+                randomSkin = defaultSkinPrefab.name;
             var randomEnemyPrefab = getUserPrefab(randomSkin);
             newenemy = UnityEngine.Object.Instantiate(randomEnemyPrefab);
 

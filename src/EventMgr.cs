@@ -382,6 +382,8 @@ public class EventMgr : MonoBehaviour {
             {
                 //自撞自己
                 if (body.gameObject.GetComponent<body>().headObj == transform.gameObject.transform.parent.gameObject) { return; }//撞到自己了。忽略掉这个失误
+                // A player whose game is already over has had its death and its message.
+                if (transform.tag == "Player" && gameObject.GetComponent<head>().iGameOver) { return; }
                 string cKillName = transform.parent.transform.Find("name").GetComponent<HeadName>().cName;
 
                 if (transform.tag == "Player")

@@ -42,6 +42,7 @@ public class Fire : MonoBehaviour
         }
         else
         {
+            bUsed = false;
             explode();
         }
     }

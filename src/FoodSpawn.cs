@@ -205,8 +205,8 @@ public class FoodSpawn : MonoBehaviour
 
                 if (target != null)
                 {
-                    // Speed ramps as the deadline nears: with 12 seconds left it is
-                    // maxPullSpeed/12, and at the deadline it reaches the full maxPullSpeed.
+                    // Speed ramps as the deadline nears: with the whole second of a pull (PullFood's
+                    // Step) left it is maxPullSpeed/12, and at the deadline the full maxPullSpeed.
                     float pull_speed = (1 - (endTime - Time.time) / 12 * 11) * (maxPullSpeed);
                     // Lerp moves a fraction of the remaining distance each step, so food slows as
                     // it closes in.

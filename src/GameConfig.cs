@@ -1282,10 +1282,8 @@ public class GameConfig : MonoBehaviour
     {
         if (_instance == null)
         {
-            // A MonoBehaviour created with new is not attached to a GameObject, so Awake never
-            // runs for it and the spawn grid is not built through this path; bodyList is also left
-            // null on such an instance.
-            _instance = new GameConfig();
+            // Added to a new GameObject so that Awake runs and builds the spawn grid.
+            _instance = new GameObject("GameConfig").AddComponent<GameConfig>();
         }
         return _instance;
     }

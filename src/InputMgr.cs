@@ -264,10 +264,9 @@ public class InputMgr : MonoBehaviour {
 		setOtherPlayerTargetDirection(new Vector2(directionX, directionY));
 		fLastSpeed = speed;
 
-		// The timestamp stored here is the previous update's send time paired with this update's
-		// arrival, so each sample spans one update interval plus network delay; the newest send
-		// time is kept in fLastSendTime for prediction.
-		addSendTime(fLastSendTime);
+		// Each sample pairs this update's send time with its arrival, so it spans the network
+		// delay; the newest send time is kept in fLastSendTime for prediction.
+		addSendTime(sendTime);
 		fLastSendTime = sendTime;
 	}
 

@@ -172,6 +172,7 @@ public class JsonNetwork : MonoBehaviour
 		if (www.error != null)
 		{
 			Debug.Log(www.error);
+			yield break;
 		}
 		
 		LitJson.JsonData jd = LitJson.JsonMapper.ToObject(www.text);
@@ -201,15 +202,15 @@ public class JsonNetwork : MonoBehaviour
 		var it = jd as System.Collections.IDictionary;
 		foreach(string key in it.Keys)
 		{
-			if (it[key].GetType() == typeof(int))
+			if (it[key] is int)
 			{
 				dict[key] = it[key];
 			}
-			else if (it[key].GetType() == typeof(string))
+			else if (it[key] is string)
 			{
 				dict[key] = it[key];
 			}
-			else if (it[key].GetType() == typeof(LitJson.JsonData))
+			else if (it[key] is LitJson.JsonData value && (value.IsInt || value.IsString || value.IsObject))
 			{
 				dict[key] = convertJsonDataToDic(it[key] as JsonData);
 			}

@@ -46,8 +46,8 @@ public class LuaLoadMgr : MonoBehaviour {
 		
 	public static byte[] addLuaLoaderFromResource(ref string filename)
 	{
-		// Dots become folders: "ui.main" loads "ui/main.lua.txt".
-		string file_name = filename.Replace('.', '/') + ".lua.txt";
+		// Dots become folders: "ui.main" loads "ui/main.lua.txt", named without its .txt extension.
+		string file_name = filename.Replace('.', '/') + ".lua";
 		
 		TextAsset obj = (TextAsset)Resources.Load(file_name);
 		

@@ -38,7 +38,9 @@ public class NewbeeControlFightScene : MonoBehaviour {
 	/// </summary>
 	public void clickSpeedUpBtn(){
 		if(GameSaveData.bSpeedUpFlag<=0){
-			SpeedUpShouShiObj.SetActive (false);
+			if(SpeedUpShouShiObj){
+				SpeedUpShouShiObj.SetActive (false);
+			}
 			GameSaveData.bSpeedUpFlag = 1;
 			GameSaveData.Save ();
 
@@ -55,7 +57,7 @@ public class NewbeeControlFightScene : MonoBehaviour {
 			GameSaveData.bUseItemFlag++;
 			GameSaveData.Save ();
 
-			if (GameSaveData.bUseItemFlag > 3) {
+			if (GameSaveData.bUseItemFlag > 3 && UseItemShouShiObj) {
 				UseItemShouShiObj.SetActive (false);
 			}
 

@@ -107,7 +107,7 @@ public class RoyaleEnemyAI : MonoBehaviour {
     
 
     //感知间隔，会比真正做出反应慢
-    static float fMinRunTime = 2.0f;
+    const float fMinRunTime = 2.0f;
 
 
 	// Use this for initialization

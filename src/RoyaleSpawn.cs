@@ -370,6 +370,7 @@ public class RoyaleSpawn : MonoBehaviour
 		else if(fProcessTime >= 165 && fProcessTime < 195 && pState != ProcessState.EndPoision2)
 		{
 			pState = ProcessState.EndPoision2;	
+			endPoision(2);
 		}
 		
 		else if(fProcessTime >= 195 && fProcessTime < 210 && pState != ProcessState.MentionPoision3)

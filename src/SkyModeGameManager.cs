@@ -46,8 +46,8 @@ public class SkyModeGameManager : MonoBehaviour
     public static int iVideoRewardGoldBaseCnt = 0;
     public static int iDoubleCnt = 3;
     /// <summary>
-    /// Both statics are set from showVideoOverReward, which may be called off the main thread by
-    /// the ad callback; the reward panel is shown in Update instead.
+    /// bVideoRewardSucc is set from showVideoOverReward, which may be called off the main thread by
+    /// the ad callback; the reward time is taken and the reward panel is shown in Update instead.
     /// </summary>
     private static float fVideoRewardTime = 0;
     private static bool bVideoRewardSucc = false;
@@ -86,6 +86,7 @@ public class SkyModeGameManager : MonoBehaviour
         if(bVideoRewardSucc)
         {
             bVideoRewardSucc = false;
+            fVideoRewardTime = Time.time;
             doshowVideoOverReward();
         }
         // Five seconds after a reward video finished, asks for the next video to be loaded.
@@ -220,9 +221,9 @@ public class SkyModeGameManager : MonoBehaviour
                 Invoke("showWaitReward", 0.1f);
             }
         }
-        // The server is credited with the base amount, possibly raised to 8, while the text above
-        // shows the unraised value.
-        KBEngine.Event.fireIn("publicAvatarRPC", "addGoldMoney", iVideoRewardGoldBaseCnt.ToString(), "cell");
+        // The server is credited with the amount shown above; the raised base is only for the
+        // video reward.
+        KBEngine.Event.fireIn("publicAvatarRPC", "addGoldMoney", iRet.ToString(), "cell");
         NewbeeControl._instance.addPlayerScore(GameConfig.pveSkyMode, SCORE);
     }
 
@@ -333,7 +334,7 @@ public class SkyModeGameManager : MonoBehaviour
     /// </summary>
     public bool checkCanRelive()
     {
-        if (!AdmobDlg._instance.isVideoReady())
+        if (AdmobDlg._instance == null || !AdmobDlg._instance.isVideoReady())
         {
             return false;
         }
@@ -364,7 +365,6 @@ public class SkyModeGameManager : MonoBehaviour
     /// </summary>
     public void showVideoOverReward()
     {
-        fVideoRewardTime = Time.time;
         bVideoRewardSucc = true;
     }
 

@@ -180,17 +180,17 @@ public class SkyModeGenerator : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only deactivates shown objects. They stay in dictShowObj and are not moved to the pool, so
-    /// checkRemoveObj recycles them later once they fall behind the head.
+    /// Sends every shown object back to the pool and empties the shown lists.
     /// </summary>
     private void destoryAllItem() {
         foreach(KeyValuePair<ObjType, List<GameObject>> kv in dictShowObj){
             if (kv.Value.Count > 0) {
                 foreach (GameObject obj in kv.Value) {
-                    if (obj != null && obj.active) {
-                        obj.SetActive(false);
+                    if (obj != null) {
+                        recyleObj(kv.Key, obj, false);
                     }
                 }
+                kv.Value.Clear();
             }
         }
     }

@@ -123,6 +123,8 @@ public class head : MonoBehaviour
         // Invulnerability is judged by this time, not by the shield object, so both must share the
         // same protectTime.
         notDieEndTime = Time.time + GameConfig.protectTime;
+        // An earlier window's pending hide would end the renewed one early.
+        CancelInvoke("destoryProtectBg");
         Invoke("destoryProtectBg", GameConfig.protectTime);
     }
 
@@ -460,7 +462,6 @@ public class head : MonoBehaviour
             return;
         iGameOver = true;
 
-        transform.GetComponent<EventMgr>().playerGameOver();
         if (endMusic != null && source != null)
         {
             source.clip = endMusic;

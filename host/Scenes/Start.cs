@@ -18,7 +18,7 @@ public static partial class Scenes
         Obj("CheckCreateLogin").AddComponent<CheckCreateLogin>().LoginObj = Engine.Asset(() =>
         {
             var login = new GameObject("Login").AddComponent<KBEngine.Login>();
-            login.luaScript = Resources.Load<TextAsset>("cs2LuaInterface.lua.txt");
+            login.luaScript = Resources.Load<TextAsset>("cs2LuaInterface.lua");
             return login.gameObject;
         });
     }

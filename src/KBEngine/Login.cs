@@ -286,8 +286,8 @@ namespace KBEngine
 		{
 			string cRealName = string.Empty;
 			ui_avatarList = avatarList;
-			// An empty list triggers exactly one create request per instance; createAvatar is
-			// never reset here, so later empty lists do not request again.
+			// An empty list triggers one create request; createAvatar is reset only when that
+			// creation fails, so later empty lists do not request again meanwhile.
 			if (ui_avatarList.Count <= 0)
 			{
 				if (!createAvatar)
@@ -328,6 +328,8 @@ namespace KBEngine
 			 if(retcode != 0)
 			{
 				err("Error creating avatar, errcode=" + retcode);
+				// The next login's empty list requests a new creation.
+				createAvatar = false;
 				return;
 			}
 			// A successful create reuses the list handler; with the new avatar in the list no

@@ -82,11 +82,10 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>A data file of src/Resources by its name, with or without its extension.</summary>
+        /// <summary>A data file of src/Resources by its name without its extension, as in Unity.</summary>
         public static Object Load(string path)
         {
             string f = Path.Combine(Engine.ResourcesPath, path);
-            if (File.Exists(f)) return new TextAsset(File.ReadAllText(f)) { name = Path.GetFileName(path) };
             string dir = Path.GetDirectoryName(f);
             if (Directory.Exists(dir))
                 foreach (string g in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))

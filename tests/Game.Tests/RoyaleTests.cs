@@ -238,10 +238,11 @@ public class RoyaleTests
         game.Execute("tap useItemBtnRelease");
         Assert.Equal(1, PlayerBag.getItemCnt());
         game.Execute("wait 0.5");
-        Assert.Equal("0.67", CameraFollow._instance.GetComponent<tk2dCamera>().ZoomFactor.ToString("0.00", CultureInfo.InvariantCulture));
+        Assert.InRange(CameraFollow._instance.GetComponent<tk2dCamera>().ZoomFactor, 0.78f, 0.81f); // halfway: the zoom takes 1 s
         Assert.All(grass, g => Assert.Equal(0.5f, g.GetComponent<SpriteRenderer>().color.a));
         Assert.True(telescope == null);
         game.Execute("wait 0.5");
+        Assert.Equal("0.67", CameraFollow._instance.GetComponent<tk2dCamera>().ZoomFactor.ToString("0.00", CultureInfo.InvariantCulture));
         game.Execute("tap useItemBtnRelease");
         Assert.Equal(0, PlayerBag.getItemCnt());
 
