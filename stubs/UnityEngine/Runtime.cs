@@ -88,8 +88,9 @@ namespace UnityEngine
             string f = Path.Combine(Engine.ResourcesPath, path);
             string dir = Path.GetDirectoryName(f);
             if (Directory.Exists(dir))
-                foreach (string g in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
-                    return new TextAsset(File.ReadAllText(g)) { name = Path.GetFileName(path) };
+                foreach (string g in Directory.GetFiles(dir))
+                    if (Path.GetFileNameWithoutExtension(g) == Path.GetFileName(path))
+                        return new TextAsset(File.ReadAllText(g)) { name = Path.GetFileName(path) };
             return null;
         }
         public static T Load<T>(string path) where T : Object => Load(path) as T;

@@ -41,6 +41,29 @@ public class LoginTests
     }
 
     [Fact]
+    public void AFailedAvatarCreationIsAskedForAgainAtTheNextLogin()
+    {
+        string data = HostRun.NewDataFolder();
+        File.WriteAllText(Path.Combine(data, "kbengine_server.json"), "{\"lastDbid\":1,\"accounts\":{\"someone\":{\"password\":\"\",\"avatars\":[1]}},"
+            + "\"avatars\":{\"1\":{\"dbid\":1,\"props\":{\"name\":\"Taken\"}}}}");
+        string[] names = GameConfig.defaultEnglishUserName;
+        try
+        {
+            GameConfig.defaultEnglishUserName = new[] { "Taken" };
+            Fresh.Start(data);
+            Engine.Run(3f);
+            Assert.Contains("Error creating avatar, errcode=1", Engine.GuiTexts);
+            Assert.False(Login.bLoginFinished);
+
+            GameConfig.defaultEnglishUserName = new[] { "Free" };
+            Engine.Run(62f);
+            Assert.True(Login.bLoginFinished);
+            Assert.Equal("Free", Login.playerAatar.getDefinedProperty("name"));
+        }
+        finally { GameConfig.defaultEnglishUserName = names; }
+    }
+
+    [Fact]
     public void ServerPropertiesReachGameSaveDataAndLua()
     {
         Fresh.Start(HostRun.NewDataFolder());

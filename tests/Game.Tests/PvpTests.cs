@@ -146,6 +146,24 @@ public class PvpTests
     }
 
     [Fact]
+    public void ARemoteSnakeIsPredictedFromTheTimesItsMovesWereSent()
+    {
+        Game game = Room();
+        KBEngineApp app = KBEngineApp.app;
+        app.createEntity(900, "Avatar", new Dictionary<string, object>(Login.playerAatar.defined) { ["name"] = "Rival", ["speed"] = GameConfig.speed }, false, false);
+        app.enterWorld(900, new Vector3(-5f, -5f, 0f));
+        for (int i = 0; i < 20; i++) // more than half of the samples kept: prediction starts
+        {
+            app.updateProperty(900, "sendTime", Time.time); // sent just now: no network delay
+            app.updatePosition(900, new Vector3(-5f + i * 0.1f, -5f, 0f));
+            game.Execute("wait 0.1");
+        }
+        InputMgr rival = FightManager._instance.allSortSnakeList.Single(g => g != FightManager.playerHeadAll).transform.Find("head").GetComponent<InputMgr>();
+        Assert.InRange(rival.getNetworkAvarageDiffTime(), 0f, 0.01f);
+        Assert.InRange(rival.getPredictTime(), 0.08f, 0.12f); // the time since the last move was sent
+    }
+
+    [Fact]
     public void DyingOnAnotherSnakeEndsTheRoundAndSendsItsRecordsToTheServer()
     {
         Game game = Room();

@@ -86,6 +86,29 @@ public class RoyaleTests
     }
 
     [Fact]
+    public void TheRoundBringsInTheConfiguredNumberOfEnemies()
+    {
+        int total = GameConfig.pveRoyaleEnemyNum;
+        try
+        {
+            GameConfig.pveRoyaleEnemyNum = 25;
+            GameConfig.bTestAIPlayer = false;
+            Game game = Fresh.Start(HostRun.NewDataFolder());
+            game.Execute("wait 1.5");
+            game.Execute("tap jumpPveRoyaleMode");
+            // Every enemy that comes in, whether or not it has died since.
+            var seen = new HashSet<GameObject>();
+            for (int i = 0; i < 150; i++)
+            {
+                game.Execute("wait 0.02");
+                if (EnemySpawn._instance != null) seen.UnionWith(EnemySpawn._instance.enemyList.Where(e => e != null));
+            }
+            Assert.Equal(25, seen.Count);
+        }
+        finally { GameConfig.pveRoyaleEnemyNum = total; }
+    }
+
+    [Fact]
     public void TheBagKeepsItemsInPickupOrderUpToTwentyAndDropsThemOnDeath()
     {
         Game game = Royale();
@@ -167,7 +190,7 @@ public class RoyaleTests
         Assert.False(Head(Player).GetComponent<head>().iGameOver);
         game.Execute("wait 0.1");
         Assert.True(bomb == null);
-        Assert.NotNull(GameObject.Find("bigExplodePS(Clone)"));
+        Assert.Single(Engine.Live(), g => g.name == "bigExplodePS(Clone)"); // it goes off once
         Assert.Equal(Name(Player), Fresh.Label(game, "winNameForRoyaleLabel"));
         Assert.Equal("bombCircle", FightManager._instance.itemRoyaleSprite.spriteName);
     }
@@ -192,7 +215,15 @@ public class RoyaleTests
         Assert.Equal("fireCircle", FightManager._instance.itemRoyaleSprite.spriteName);
         game.Execute("wait 0.2");
         Assert.True(fire == null);
-        Assert.NotNull(GameObject.Find("littleExplodePS(Clone)"));
+        Assert.Single(Engine.Live(), g => g.name == "littleExplodePS(Clone)");
+
+        // One that hits nothing explodes once at the end of its ten seconds.
+        Fire far = Item(RoyaleSpawn._instance.firePrefab).GetComponent<Fire>();
+        far.useItem(new Vector2(100f, 100f), up);
+        SetPrivate(far, "fUsedTime", Time.time - 10f);
+        game.Execute("wait 0.3");
+        Assert.True(far == null);
+        Assert.Equal(2, Engine.Live().Count(g => g.name == "littleExplodePS(Clone)"));
     }
 
     [Fact]

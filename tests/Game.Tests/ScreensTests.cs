@@ -190,6 +190,10 @@ public class ScreensTests
             Assert.Equal(1, GameSaveData.limitKillRank);
             Assert.Equal("First", GameSaveData.dicNameData[1]); // ret_get_name_data: names by id
             Assert.Equal("Second", GameSaveData.dicNameData[2]);
+            // Values other than whole numbers, texts and objects are logged and left out.
+            var reply = (System.Collections.Generic.Dictionary<string, object>)net.convertJsonDataToDic(LitJson.JsonMapper.ToObject(
+                "{\"func\":\"x\",\"id\":3,\"ok\":true,\"f\":1.5,\"list\":[1],\"none\":null,\"sub\":{\"a\":\"b\"}}"));
+            Assert.Equal(new[] { "func", "id", "sub" }, reply.Keys);
 
             RankServer.Stop(); // no server: the error is logged and nothing changes
             net.get_my_rank_data();
